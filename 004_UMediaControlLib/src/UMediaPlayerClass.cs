@@ -127,5 +127,12 @@ namespace UMediaControlLib
 
         [MethodImpl(MethodImplOptions.InternalCall), DispId(40)]
         public virtual extern void ViewVideoSettings();
+
+        // Events
+        public virtual extern event _IUMediaPlayerEvents_OnResizeEventHandler OnResize;
+        public virtual extern event _IUMediaPlayerEvents_OnStartEventHandler OnStart;
+        public virtual extern event _IUMediaPlayerEvents_OnPauseEventHandler OnPause;
+        public virtual extern event _IUMediaPlayerEvents_OnStopEventHandler OnStop;
+        public virtual extern event _IUMediaPlayerEvents_OnErrorEventHandler OnError;
     }
 }

@@ -404,7 +404,7 @@ namespace UMediaControlLib
         /// </summary>
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
 

@@ -443,13 +443,8 @@ namespace ELectureServer
 
                     SqlCommand command2 = new SqlCommand(sql, conn);
 
-                    nRowsChanged = command2.ExecuteNonQuery();
-                    if (nRowsChanged != 1)
-                    {
-                        conn.Close();
-                        Stop();
-                        return;
-                    }
+                    // A lecturer may have no lecture or several.
+                    command2.ExecuteNonQuery();
                 }
 
                 conn.Close();

@@ -13,50 +13,6 @@ using ELectureCommon;
 
 namespace ELectureConsole 
 {
-    #region Thread Safety and Background Connection
-    /// <summary>
-    /// Indicates the state the client is currently in.
-    /// </summary>
-    public enum ConnectionState
-    {
-        /// <summary>
-        /// A session moves NotConnected, then Connected (set by ConnectCallback), then LoggedIn,
-        /// then AttendingLecture. Stop returns to NotConnected and LectureEnds to LoggedIn.
-        /// </summary>
-        NotConnected,
-        Connected,
-        LoggedIn,
-        AttendingLecture
-    };
-    
-    /// <summary>
-    /// There is an infinite loop running in order to automatically reconnect to data streaming video player services.
-    /// Each one doing a separate job must have its own context to manage the job distinctly. 
-    /// </summary>
-    public class FeedContext
-    {
-        /// <summary>
-        /// An empty name marks the slot as unused; timerMain_Tick stops scanning at the first empty
-        /// one.
-        /// </summary>
-        public string m_sName;
-        public AxUMediaControlLib.AxUMediaPlayer m_Player;
-        /// <summary>
-        /// This is set by the player's OnError; timerMain_Tick calls Play again once m_ErrorTime is
-        /// more than 10 s old.
-        /// </summary>
-        public bool m_bToReconnect;
-        public DateTime m_ErrorTime;
-    
-        public FeedContext()
-        {
-            m_sName = "";
-            m_Player = null;
-            m_bToReconnect = false;
-        }
-    }
-    #endregion
-
     /// <summary>
     /// Class of the main client application form.
     /// </summary>
@@ -1861,8 +1817,8 @@ namespace ELectureConsole
             // Load localization
             string sFile = Application.ExecutablePath;
             // lang.lang is looked up in the executable's folder: the path up to the last backslash
-            // plus \lang.lang.
-            int nSlash = sFile.LastIndexOf('\\');
+            // (or slash, on Linux) plus \lang.lang.
+            int nSlash = sFile.LastIndexOfAny(new char[] { '\\', '/' });
             sFile = sFile.Remove(nSlash) + "\\lang.lang";
             m_Local.Load(sFile);
             string[] sLanguages = m_Local.GetAvailableLanguages();

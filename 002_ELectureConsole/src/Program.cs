@@ -33,10 +33,15 @@ namespace ELectureConsole
         public int m_nID;
     }
 
+    /// <summary>
+    /// Indicates the state the client is currently in.
+    /// </summary>
     public enum ConnectionState
     {
         /// <summary>
-        /// Values start at 1, so a default zero is not a named state.
+        /// Values start at 1, so a default zero is not a named state. A session moves
+        /// NotConnected, then Connected (set by ConnectCallback), then LoggedIn, then
+        /// AttendingLecture. Stop returns to NotConnected and LectureEnds to LoggedIn.
         /// </summary>
         NotConnected = 1,
         Connected,

@@ -1,4 +1,4 @@
-using AxUMEDIACONTROLLib;
+using AxUMediaControlLib;
 namespace ELectureConsole
 {
     namespace Properties

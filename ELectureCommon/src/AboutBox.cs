@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace ELectureCommon
@@ -9,10 +10,12 @@ namespace ELectureCommon
     /// </summary>
     public partial class AboutBox : Form
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public AboutBox()
         {
             InitializeComponent();
-            AssemblyName name = Assembly.GetEntryAssembly().GetName();
+            // The program that opens the box.
+            AssemblyName name = Assembly.GetCallingAssembly().GetName();
             labelProduct.Text = name.Name;
             labelVersion.Text = "Version " + name.Version.ToString();
             Text = "About " + name.Name;

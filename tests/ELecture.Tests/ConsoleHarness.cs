@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ELectureConsole;
+using Xunit;
+
+namespace ELecture.Tests
+{
+    /// <summary>
+    /// A console window as the program runs it (Program.g_MainForm, shown, its own timers), with
+    /// a watcher that answers the dialogs it opens: message boxes are read and closed, other
+    /// dialogs are handed to the test's handler for their type.
+    /// </summary>
+    public class ConsoleHarness : IDisposable
+    {
+        public FormMain m_Form;
+        public List<string> m_Messages = new List<string>();
+        public Action<string> m_OnMessage;
+        public Dictionary<string, Action<Form>> m_Dialogs = new Dictionary<string, Action<Form>>();
+        List<Form> m_Seen = new List<Form>();
+        System.Windows.Forms.Timer m_Watcher = new System.Windows.Forms.Timer();
+
+        public ConsoleHarness(int nPort)
+        {
+            m_Form = new FormMain();
+            Program.g_MainForm = m_Form;
+            // The program looks for lang.lang beside its executable, the test host here; the
+            // shipped file is loaded first, so Load finds its language already there.
+            m_Form.m_Local.Load(Path.Combine(TestPaths.Root, "002_ELectureConsole", "lang.lang"));
+            m_Form.Show();
+            m_Form.m_sServerIP = "127.0.0.1";
+            m_Form.m_nServerPort = nPort;
+            m_Form.m_sCurrentLanguage = "English";
+            m_Watcher.Interval = 50;
+            m_Watcher.Tick += Watch;
+            m_Watcher.Start();
+        }
+
+        void Watch(object sender, EventArgs e)
+        {
+            // Dialogs the program shows again (the answer and profile dialogs) count anew.
+            m_Seen.RemoveAll(delegate (Form form) { return !form.Visible; });
+            foreach (Form form in ToList(Application.OpenForms))
+            {
+                if (form == m_Form || m_Seen.Contains(form) || !form.Visible)
+                    continue;
+                m_Seen.Add(form);
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text != null)
+                {
+                    string sText = (string)text.GetValue(form);
+                    m_Messages.Add(sText);
+                    form.Close();
+                    if (m_OnMessage != null)
+                        m_Form.BeginInvoke(new MethodInvoker(delegate { m_OnMessage(sText); }));
+                }
+                else if (m_Dialogs.ContainsKey(form.GetType().Name))
+                {
+                    // Run from the message loop, not inside this timer's tick: a handler may open
+                    // another modal dialog, and the watcher must go on ticking under it.
+                    Action<Form> handler = m_Dialogs[form.GetType().Name];
+                    form.BeginInvoke(new MethodInvoker(delegate { handler(form); }));
+                }
+            }
+        }
+
+        static List<Form> ToList(FormCollection forms)
+        {
+            List<Form> list = new List<Form>();
+            foreach (Form form in forms)
+                list.Add(form);
+            return list;
+        }
+
+        /// <summary>
+        /// Runs the program's messages until the condition holds.
+        /// </summary>
+        public void WaitFor(Func<bool> condition, int nSeconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(nSeconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out; messages shown: " + string.Join(" / ", m_Messages));
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static object Field(object obj, string sName)
+        {
+            return obj.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(obj);
+        }
+
+        public static void SetText(Form form, string sControl, string sText)
+        {
+            ((Control)Field(form, sControl)).Text = sText;
+        }
+
+        public static void Call(object obj, string sMethod, params object[] args)
+        {
+            obj.GetType().GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(obj, args);
+        }
+
+        /// <summary>
+        /// Clicks a button of the main window or of a dialog through its handler.
+        /// </summary>
+        public static void Click(object obj, string sHandler)
+        {
+            Call(obj, sHandler, obj, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Logs in through the Login button and the login dialog.
+        /// </summary>
+        public void Login(string sUsername, string sPassword)
+        {
+            m_Dialogs["MainLogin"] = delegate (Form dlg)
+            {
+                SetText(dlg, "textBoxUsername", sUsername);
+                SetText(dlg, "textBoxPassword", sPassword);
+                Click(dlg, "buttonLogin_Click");
+            };
+            Click(m_Form, "buttonLogin_Click");
+        }
+
+        public ListView Lectures
+        {
+            get { return (ListView)Field(m_Form, "listViewAVLectures"); }
+        }
+
+        /// <summary>
+        /// Selects the lecture's row and clicks the button (Subscribe or Attend).
+        /// </summary>
+        public void ClickOnLecture(string sTitle, string sHandler)
+        {
+            foreach (ListViewItem item in Lectures.Items)
+            {
+                if (item.Text == sTitle)
+                    item.Selected = true;
+            }
+            Click(m_Form, sHandler);
+        }
+
+        public string RowStatus(string sTitle)
+        {
+            foreach (ListViewItem item in Lectures.Items)
+            {
+                if (item.Text == sTitle)
+                    return item.SubItems[3].Text;
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            m_Watcher.Stop();
+            m_Form.Stop();
+            m_Form.Dispose();
+        }
+    }
+}

@@ -714,7 +714,7 @@ namespace ELectureAdmin
 		/// </summary>
 		private void FormMain_Load(object sender, EventArgs e)
 		{
-			int nPathIdx = System.Windows.Forms.Application.ExecutablePath.LastIndexOf('\\');			
+			int nPathIdx = System.Windows.Forms.Application.ExecutablePath.LastIndexOfAny(new char[] { '\\', '/' });			
 			string sLangFile = System.Windows.Forms.Application.ExecutablePath.Remove(nPathIdx) + "\\serverlang.lang";
 			m_Local.Load(sLangFile);
 			

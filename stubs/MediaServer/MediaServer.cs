@@ -1,6 +1,6 @@
 // Stand-ins for the media server's COM libraries, which cannot be had on this machine: the
-// members the server calls. The media server is one process, so what it is told is kept in
-// static memory, and each call writes one line to standard output.
+// members the server and the administration call. The media server is one process, so what it
+// is told is kept in static memory, and each call writes one line to standard output.
 using System;
 using System.Collections.Generic;
 
@@ -103,6 +103,135 @@ namespace UARCHIVALSERVERLib
                 g_Recording.Remove(sMediaServerIP + "/" + sAlias);
             }
             Console.WriteLine("UArchivalServer: ManualStop {0} {1}", sMediaServerIP, sAlias);
+        }
+    }
+}
+
+namespace AutoServerConfigLib
+{
+    /// <summary>
+    /// The media server's configuration: the live broadcasts it serves, by alias.
+    /// </summary>
+    public interface Manager
+    {
+        void RemoveLiveBroadcast(string sAlias);
+        void AddRTSPReBroadcast(string sAlias, string sURL, bool bOption1, int nOption2, string sUser, string sPassword, bool bOption3, bool bOption4, bool bOption5, bool bOption6, bool bOption7, int nOption8, int nOption9, int nOption10, string sDescription, bool bOption11, string sOption12, string sOption13, string sOption14);
+        void AddMPEG2TSReBroadcast(string sAlias, string sURL, int nOption1, int nOption2, int nOption3, bool bOption4, bool bOption5, bool bOption6, bool bOption7, bool bOption8, int nOption9, int nOption10, int nOption11, string sDescription, bool bOption12, string sOption13, string sOption14, string sOption15);
+        void AddMMSReBroadcast(string sAlias, string sURL, bool bOption1, bool bOption2, bool bOption3, bool bOption4, bool bOption5, int nOption6, int nOption7, int nOption8, string sDescription, bool bOption9, string sOption10, string sOption11, string sOption12);
+        void AddStaticLiveBroadcast(string sAlias, string sLiveServerIPAddress, int nSourceID, bool bOption1, bool bOption2, bool bOption3, int nOption4, int nOption5, int nOption6, string sDescription, bool bOption7, string sOption8, string sOption9, string sOption10);
+        void AddDynamicLiveBroadcast(string sAlias, string sPassword, bool bOption1, bool bOption2, bool bOption3, int nOption4, int nOption5, int nOption6, string sDescription, bool bOption7, string sOption8, string sOption9, string sOption10);
+    }
+
+    public class ManagerClass : Manager
+    {
+        /// <summary>
+        /// Alias to the source it broadcasts.
+        /// </summary>
+        public static Dictionary<string, string> g_Broadcasts = new Dictionary<string, string>();
+
+        private static void Add(string sKind, string sAlias, string sSource)
+        {
+            lock (g_Broadcasts)
+            {
+                g_Broadcasts[sAlias] = sKind + " " + sSource;
+            }
+            Console.WriteLine("UMediaServer: Add{0}ReBroadcast {1} {2}", sKind, sAlias, sSource);
+        }
+
+        public void RemoveLiveBroadcast(string sAlias)
+        {
+            lock (g_Broadcasts)
+            {
+                g_Broadcasts.Remove(sAlias);
+            }
+            Console.WriteLine("UMediaServer: RemoveLiveBroadcast {0}", sAlias);
+        }
+
+        public void AddRTSPReBroadcast(string sAlias, string sURL, bool bOption1, int nOption2, string sUser, string sPassword, bool bOption3, bool bOption4, bool bOption5, bool bOption6, bool bOption7, int nOption8, int nOption9, int nOption10, string sDescription, bool bOption11, string sOption12, string sOption13, string sOption14)
+        {
+            Add("RTSP", sAlias, sURL);
+        }
+
+        public void AddMPEG2TSReBroadcast(string sAlias, string sURL, int nOption1, int nOption2, int nOption3, bool bOption4, bool bOption5, bool bOption6, bool bOption7, bool bOption8, int nOption9, int nOption10, int nOption11, string sDescription, bool bOption12, string sOption13, string sOption14, string sOption15)
+        {
+            Add("MPEG2TS", sAlias, sURL);
+        }
+
+        public void AddMMSReBroadcast(string sAlias, string sURL, bool bOption1, bool bOption2, bool bOption3, bool bOption4, bool bOption5, int nOption6, int nOption7, int nOption8, string sDescription, bool bOption9, string sOption10, string sOption11, string sOption12)
+        {
+            Add("MMS", sAlias, sURL);
+        }
+
+        public void AddStaticLiveBroadcast(string sAlias, string sLiveServerIPAddress, int nSourceID, bool bOption1, bool bOption2, bool bOption3, int nOption4, int nOption5, int nOption6, string sDescription, bool bOption7, string sOption8, string sOption9, string sOption10)
+        {
+            Add("StaticLive", sAlias, sLiveServerIPAddress + "/" + nSourceID);
+        }
+
+        public void AddDynamicLiveBroadcast(string sAlias, string sPassword, bool bOption1, bool bOption2, bool bOption3, int nOption4, int nOption5, int nOption6, string sDescription, bool bOption7, string sOption8, string sOption9, string sOption10)
+        {
+            Add("DynamicLive", sAlias, "(pushed by the encoder)");
+        }
+    }
+}
+
+namespace UArchivalAdminLib
+{
+    /// <summary>
+    /// The archival server's configuration: changes are queued and take effect on Commit.
+    /// </summary>
+    public interface UArchivalAdmin
+    {
+        void AddMediaServerWithHash(string sMediaServerIP, uint nPort, string sHash, string sDescription);
+        void ConfigureCleanup(int nDays, bool bEnable);
+        void AddLiveSource(string sMediaServerIP, string sAlias, string sOption1, string sFolder, int nOption2, string sOption3, string sTitle);
+        void RemoveLiveSource(string sMediaServerIP, string sAlias);
+        void Commit();
+    }
+
+    public class UArchivalAdminClass : UArchivalAdmin
+    {
+        /// <summary>
+        /// Committed live sources, as "server/alias" to the archive folder.
+        /// </summary>
+        public static Dictionary<string, string> g_Sources = new Dictionary<string, string>();
+        private List<KeyValuePair<string, string>> m_Pending = new List<KeyValuePair<string, string>>();
+
+        public void AddMediaServerWithHash(string sMediaServerIP, uint nPort, string sHash, string sDescription)
+        {
+            Console.WriteLine("UArchivalServer: AddMediaServerWithHash {0}:{1}", sMediaServerIP, nPort);
+        }
+
+        public void ConfigureCleanup(int nDays, bool bEnable)
+        {
+            Console.WriteLine("UArchivalServer: ConfigureCleanup {0} {1}", nDays, bEnable);
+        }
+
+        public void AddLiveSource(string sMediaServerIP, string sAlias, string sOption1, string sFolder, int nOption2, string sOption3, string sTitle)
+        {
+            m_Pending.Add(new KeyValuePair<string, string>(sMediaServerIP + "/" + sAlias, sFolder));
+            Console.WriteLine("UArchivalServer: AddLiveSource {0}/{1} {2}", sMediaServerIP, sAlias, sFolder);
+        }
+
+        public void RemoveLiveSource(string sMediaServerIP, string sAlias)
+        {
+            m_Pending.Add(new KeyValuePair<string, string>(sMediaServerIP + "/" + sAlias, null));
+            Console.WriteLine("UArchivalServer: RemoveLiveSource {0}/{1}", sMediaServerIP, sAlias);
+        }
+
+        public void Commit()
+        {
+            lock (g_Sources)
+            {
+                foreach (KeyValuePair<string, string> change in m_Pending)
+                {
+                    if (change.Value == null)
+                        g_Sources.Remove(change.Key);
+                    else
+                        g_Sources[change.Key] = change.Value;
+                }
+            }
+            Console.WriteLine("UArchivalServer: Commit {0} changes", m_Pending.Count);
+            m_Pending.Clear();
         }
     }
 }

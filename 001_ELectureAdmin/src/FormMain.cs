@@ -927,7 +927,6 @@ namespace ELectureAdmin
                 // The first reader is closed before this one runs on the same connection. This
                 // reader closes the connection when it is closed.
                 SqlDataReader dr = sc.ExecuteReader(CommandBehavior.CloseConnection);
-                ((DataView)dataGridUsers.DataSource).Table.BeginLoadData();
                 while(dr.Read())
                 {
                     DataRow newRow = ((DataView)dataGridUsers.DataSource).Table.NewRow();
@@ -951,7 +950,6 @@ namespace ELectureAdmin
                     }
                 }
                 dr.Close();
-                ((DataView)dataGridUsers.DataSource).Table.EndLoadData();			
             }
             catch(SqlException se)
             {
@@ -1192,10 +1190,10 @@ namespace ELectureAdmin
 			    dateTimePickerDate.Enabled = true;
 			    checkBoxPeriodic.Checked   = false;
 			    listBoxDays.Enabled        = false;
-			    dateTimePickerDate.Text    = lecSet.m_LectureStartTime.Date.ToString();
+			    dateTimePickerDate.Value   = lecSet.m_LectureStartTime.Date;
 			}
 			
-			dateTimePickerTime.Text = lecSet.m_LectureStartTime.TimeOfDay.ToString();
+			dateTimePickerTime.Value = lecSet.m_LectureStartTime;
 
 			checkBoxArchive.Checked = lecSet.m_bArchiveFeeds;
 			

@@ -745,7 +745,6 @@ namespace ELectureAdmin
 			string strLecID = ((DataView) dataGridPastLec.DataSource).Table.Rows[m_nPastLecRow][7].ToString();
 			if (m_LectureEvents.Contains(strLecID))
 			{
-				((DataView) dataGridLecEvents.DataSource).Table.BeginLoadData();
 				foreach (LectureEvent Ev in (List<LectureEvent>) m_LectureEvents[strLecID])
 				{
 					DataRow newrow = ((DataView) dataGridLecEvents.DataSource).Table.NewRow();
@@ -796,7 +795,6 @@ namespace ELectureAdmin
 					newrow[3] = Ev.m_sEventDescription;
 					((DataView) dataGridLecEvents.DataSource).Table.Rows.Add(newrow);
 				}
-				((DataView) dataGridLecEvents.DataSource).Table.EndLoadData();
 			}
 
 			//Now fill up the list box with archived feeds

@@ -40,10 +40,10 @@ namespace ELecture.Tests
         public void StartsAndSwitchesLanguage()
         {
             Assert.True(m_Console.m_Form.m_bInitOK);
-            ToolStripMenuItem language = (ToolStripMenuItem)ConsoleHarness.Field(m_Console.m_Form, "languageToolStripMenuItem");
+            ToolStripMenuItem language = (ToolStripMenuItem)WindowHarness.Field(m_Console.m_Form, "languageToolStripMenuItem");
             Assert.Equal(new string[] { "English", "Deutsch" }, new string[] { language.DropDownItems[0].Text, language.DropDownItems[1].Text });
-            ConsoleHarness.Call(m_Console.m_Form, "ToolStripMenuItem_Click", language.DropDownItems[1], EventArgs.Empty);
-            Assert.Equal("Anmelden", ((Button)ConsoleHarness.Field(m_Console.m_Form, "buttonLogin")).Text);
+            WindowHarness.Call(m_Console.m_Form, "ToolStripMenuItem_Click", language.DropDownItems[1], EventArgs.Empty);
+            Assert.Equal("Anmelden", ((Button)WindowHarness.Field(m_Console.m_Form, "buttonLogin")).Text);
             Assert.Equal("Sprache", language.Text);
         }
 
@@ -72,11 +72,11 @@ namespace ELecture.Tests
             m_Console.m_Dialogs["MainLogin"] = delegate (Form dlg)
             {
                 login = dlg;
-                ConsoleHarness.SetText(dlg, "textBoxUsername", m_Server.AddUser("stud", "pw", "S"));
-                ConsoleHarness.SetText(dlg, "textBoxPassword", "wrong");
-                ConsoleHarness.Click(dlg, "buttonLogin_Click");
+                WindowHarness.SetText(dlg, "textBoxUsername", m_Server.AddUser("stud", "pw", "S"));
+                WindowHarness.SetText(dlg, "textBoxPassword", "wrong");
+                WindowHarness.Click(dlg, "buttonLogin_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal("Incorrect credentials", m_Console.m_Messages[0]);
             Assert.NotEqual(ConnectionState.LoggedIn, m_Console.m_Form.m_State);
 
@@ -85,11 +85,11 @@ namespace ELecture.Tests
             m_Console.m_Dialogs["MainLogin"] = delegate (Form dlg)
             {
                 login = dlg;
-                ConsoleHarness.SetText(dlg, "textBoxUsername", "someone");
-                ConsoleHarness.SetText(dlg, "textBoxPassword", "pw");
-                ConsoleHarness.Click(dlg, "buttonLogin_Click");
+                WindowHarness.SetText(dlg, "textBoxUsername", "someone");
+                WindowHarness.SetText(dlg, "textBoxPassword", "pw");
+                WindowHarness.Click(dlg, "buttonLogin_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal("Connection to ELecture Server could not be established", m_Console.m_Messages[1]);
             Assert.Equal(ConnectionState.NotConnected, m_Console.m_Form.m_State);
         }
@@ -100,17 +100,17 @@ namespace ELecture.Tests
             string sUser = m_Server.m_sPrefix + "new";
             m_Console.m_Dialogs["MainLogin"] = delegate (Form dlg)
             {
-                ((CheckBox)ConsoleHarness.Field(dlg, "checkBoxRegister")).Checked = true;
-                ConsoleHarness.SetText(dlg, "textBoxUsername", sUser);
-                ConsoleHarness.SetText(dlg, "textBoxPassword", "pw");
-                ConsoleHarness.SetText(dlg, "textBoxFirstname", "Ann");
-                ConsoleHarness.SetText(dlg, "textBoxLastname", "Lee");
-                ConsoleHarness.SetText(dlg, "textBoxEmail", "ann@example.org");
-                ConsoleHarness.SetText(dlg, "textBoxSecretWord", "word");
-                ConsoleHarness.SetText(dlg, "textBoxInfo", "about");
-                ConsoleHarness.Click(dlg, "buttonLogin_Click");
+                ((CheckBox)WindowHarness.Field(dlg, "checkBoxRegister")).Checked = true;
+                WindowHarness.SetText(dlg, "textBoxUsername", sUser);
+                WindowHarness.SetText(dlg, "textBoxPassword", "pw");
+                WindowHarness.SetText(dlg, "textBoxFirstname", "Ann");
+                WindowHarness.SetText(dlg, "textBoxLastname", "Lee");
+                WindowHarness.SetText(dlg, "textBoxEmail", "ann@example.org");
+                WindowHarness.SetText(dlg, "textBoxSecretWord", "word");
+                WindowHarness.SetText(dlg, "textBoxInfo", "about");
+                WindowHarness.Click(dlg, "buttonLogin_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal(ConnectionState.LoggedIn, m_Console.m_Form.m_State);
             Assert.Equal("Ann", m_Console.m_Form.m_sFirstname);
             Assert.Equal("S", ServerHarness.Sql("SELECT Usertype FROM Users WHERE Username = @p", sUser));
@@ -123,19 +123,19 @@ namespace ELecture.Tests
             string sShown = null;
             m_Console.m_Dialogs["MainLogin"] = delegate (Form dlg)
             {
-                ConsoleHarness.SetText(dlg, "textBoxUsername", sUser);
-                ConsoleHarness.Click(dlg, "buttonForgot_Click");
+                WindowHarness.SetText(dlg, "textBoxUsername", sUser);
+                WindowHarness.Click(dlg, "buttonForgot_Click");
                 dlg.Close();
             };
             m_Console.m_Dialogs["ForgotPassword"] = delegate (Form dlg)
             {
-                ConsoleHarness.SetText(dlg, "textBoxSecretWord", "secret");
-                ConsoleHarness.Click(dlg, "buttonForgot_Click");
-                m_Console.WaitFor(() => ((Label)ConsoleHarness.Field(dlg, "labelPwd")).Visible);
-                sShown = ((Label)ConsoleHarness.Field(dlg, "labelPwd")).Text;
+                WindowHarness.SetText(dlg, "textBoxSecretWord", "secret");
+                WindowHarness.Click(dlg, "buttonForgot_Click");
+                m_Console.WaitFor(() => ((Label)WindowHarness.Field(dlg, "labelPwd")).Visible);
+                sShown = ((Label)WindowHarness.Field(dlg, "labelPwd")).Text;
                 dlg.Close();
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal("my pw", sShown);
         }
 
@@ -165,22 +165,22 @@ namespace ELecture.Tests
             m_Console.WaitFor(() => m_Console.RowStatus(Title("lect")) == "Can Attend Now");
             m_Console.ClickOnLecture(Title("lect"), "buttonAttend_Click");
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.AttendingLecture);
-            Control player1 = (Control)ConsoleHarness.Field(m_Console.m_Form, "axUMediaPlayer1");
-            Control player2 = (Control)ConsoleHarness.Field(m_Console.m_Form, "axUMediaPlayer2");
+            Control player1 = (Control)WindowHarness.Field(m_Console.m_Form, "axUMediaPlayer1");
+            Control player2 = (Control)WindowHarness.Field(m_Console.m_Form, "axUMediaPlayer2");
             m_Console.WaitFor(() => player1.Text == "127.0.0.1:5119 / screen");
             Assert.Equal("127.0.0.1:5119 / camera", player2.Text);
 
-            RichTextBox question = (RichTextBox)ConsoleHarness.Field(m_Console.m_Form, "richTextBoxQuestion");
+            RichTextBox question = (RichTextBox)WindowHarness.Field(m_Console.m_Form, "richTextBoxQuestion");
             question.Text = "Why?";
-            ConsoleHarness.Call(m_Console.m_Form, "richTextBoxQuestion_KeyPress", question, new KeyPressEventArgs('\r'));
+            WindowHarness.Call(m_Console.m_Form, "richTextBoxQuestion_KeyPress", question, new KeyPressEventArgs('\r'));
             Assert.Equal("Student" + S + sStudent + S + "Q1" + S + "Why?", lecturer.Expect(MessageType.ForwardQuestion));
             lecturer.Send(MessageType.AddAnswerRequest, "1" + S + "Because.");
-            ListBox questions = (ListBox)ConsoleHarness.Field(m_Console.m_Form, "listBoxStudentsQuestions");
+            ListBox questions = (ListBox)WindowHarness.Field(m_Console.m_Form, "listBoxStudentsQuestions");
             m_Console.WaitFor(() => questions.Items.Count == 2);
             Assert.Equal("A1  Because.", questions.Items[1]);
 
-            ConsoleHarness.Click(m_Console.m_Form, "buttonGood_Click");
-            ListBox students = (ListBox)ConsoleHarness.Field(m_Console.m_Form, "listBoxStudentsList");
+            WindowHarness.Click(m_Console.m_Form, "buttonGood_Click");
+            ListBox students = (ListBox)WindowHarness.Field(m_Console.m_Form, "listBoxStudentsList");
             m_Console.WaitFor(() => students.Items.Contains(sStudent), 40);
             Assert.Equal(55, m_Console.m_Form.m_nEmotionScore);
 
@@ -208,28 +208,30 @@ namespace ELecture.Tests
             student.Expect(MessageType.AttendLectureAnswer);
             student.Send(MessageType.AddQuestionRequest, "Why?");
 
-            ListBox questions = (ListBox)ConsoleHarness.Field(m_Console.m_Form, "listBoxStudentsQuestions");
+            ListBox questions = (ListBox)WindowHarness.Field(m_Console.m_Form, "listBoxStudentsQuestions");
             m_Console.WaitFor(() => questions.Items.Count == 1);
+            string sQuestionShown = null;
             m_Console.m_Dialogs["AnswerDlg"] = delegate (Form dlg)
             {
-                Assert.Equal("Q1 - " + sStudent + " - Why?", ((TextBox)ConsoleHarness.Field(dlg, "textBoxQuestion")).Text);
-                ConsoleHarness.SetText(dlg, "textBoxAnswer", "Because.");
-                ConsoleHarness.Click(dlg, "buttonOK_Click");
+                sQuestionShown = ((TextBox)WindowHarness.Field(dlg, "textBoxQuestion")).Text;
+                WindowHarness.SetText(dlg, "textBoxAnswer", "Because.");
+                WindowHarness.Click(dlg, "buttonOK_Click");
             };
             questions.SelectedIndex = 0;
             Assert.Equal("Lecturer" + S + sLecturer + S + "A1" + S + "Because.", student.Expect(MessageType.ForwardAnswer));
+            Assert.Equal("Q1 - " + sStudent + " - Why?", sQuestionShown);
             m_Console.WaitFor(() => questions.Items.Count == 2);
 
             string sFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + ".txt");
             m_Console.m_Dialogs["DialogForm"] = delegate (Form dlg) { SaveAs(dlg, sFile); };
-            ToolStripMenuItem save = (ToolStripMenuItem)ConsoleHarness.Field(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem");
-            ConsoleHarness.Call(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem_Click", save, EventArgs.Empty);
+            ToolStripMenuItem save = (ToolStripMenuItem)WindowHarness.Field(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem");
+            WindowHarness.Call(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem_Click", save, EventArgs.Empty);
             string sSaved = File.ReadAllText(sFile, Encoding.Unicode);
             File.Delete(sFile);
             Assert.Contains("Q1 - " + sStudent + " - Why?", sSaved);
             Assert.Contains("A1  Because.", sSaved);
 
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal("OK", student.Expect(MessageType.LeaveLectureMessage));
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.LoggedIn);
             Assert.Empty(m_Console.m_Messages);
@@ -240,7 +242,7 @@ namespace ELecture.Tests
         /// </summary>
         static void SaveAs(Form dlg, string sFile)
         {
-            object fileDialog = ConsoleHarness.Field(dlg, "owner");
+            object fileDialog = WindowHarness.Field(dlg, "owner");
             BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = sFile;
             ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
@@ -261,7 +263,7 @@ namespace ELecture.Tests
             m_Console.ClickOnLecture(Title("lect"), "buttonAttend_Click");
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.AttendingLecture);
 
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.LoggedIn);
             Assert.Equal(1L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureEvents WHERE Username = @p AND Eventtype = @p1", sStudent, LectureEvents.StudentLeft.ToString())));
             Assert.Empty(m_Console.m_Messages);
@@ -272,35 +274,37 @@ namespace ELecture.Tests
         {
             string sUser = m_Server.AddUser("stud", "old", "S");
             m_Console.Login(sUser, "old");
+            string sShown = null;
             m_Console.m_Dialogs["UpdateProfile"] = delegate (Form dlg)
             {
-                Assert.Equal("Firststud", ((TextBox)ConsoleHarness.Field(dlg, "textBoxFirstname")).Text);
-                ConsoleHarness.SetText(dlg, "textBoxFirstname", "Bea");
-                ConsoleHarness.Click(dlg, "buttonOK_Click");
+                sShown = ((TextBox)WindowHarness.Field(dlg, "textBoxFirstname")).Text;
+                WindowHarness.SetText(dlg, "textBoxFirstname", "Bea");
+                WindowHarness.Click(dlg, "buttonOK_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonProfile_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonProfile_Click");
             m_Console.WaitFor(() => m_Console.m_Messages.Contains("Profile updated"));
+            Assert.Equal("Firststud", sShown);
             Assert.Equal("Bea", m_Console.m_Form.m_sFirstname);
             Assert.Equal("Bea", ServerHarness.Sql("SELECT Firstname FROM Users WHERE Username = @p", sUser));
 
             m_Console.m_Dialogs["UpdateProfile"] = delegate (Form dlg)
             {
-                ((RadioButton)ConsoleHarness.Field(dlg, "radioButtonPassword")).Checked = true;
-                ConsoleHarness.SetText(dlg, "textBoxOldPassword", "wrong");
-                ConsoleHarness.SetText(dlg, "textBoxNewPassword", "new");
-                ConsoleHarness.Click(dlg, "buttonOK_Click");
+                ((RadioButton)WindowHarness.Field(dlg, "radioButtonPassword")).Checked = true;
+                WindowHarness.SetText(dlg, "textBoxOldPassword", "wrong");
+                WindowHarness.SetText(dlg, "textBoxNewPassword", "new");
+                WindowHarness.Click(dlg, "buttonOK_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonProfile_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonProfile_Click");
             m_Console.WaitFor(() => m_Console.m_Messages.Contains("Incorrect credentials"));
 
             m_Console.m_Dialogs["UpdateProfile"] = delegate (Form dlg)
             {
-                ((RadioButton)ConsoleHarness.Field(dlg, "radioButtonPassword")).Checked = true;
-                ConsoleHarness.SetText(dlg, "textBoxOldPassword", "old");
-                ConsoleHarness.SetText(dlg, "textBoxNewPassword", "new");
-                ConsoleHarness.Click(dlg, "buttonOK_Click");
+                ((RadioButton)WindowHarness.Field(dlg, "radioButtonPassword")).Checked = true;
+                WindowHarness.SetText(dlg, "textBoxOldPassword", "old");
+                WindowHarness.SetText(dlg, "textBoxNewPassword", "new");
+                WindowHarness.Click(dlg, "buttonOK_Click");
             };
-            ConsoleHarness.Click(m_Console.m_Form, "buttonProfile_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonProfile_Click");
             m_Console.WaitFor(() => m_Console.m_Messages.Contains("Password updated"));
             Assert.Equal(Base64StringConverter.ToBase64("new").Replace('=', '@'), ServerHarness.Sql("SELECT Password FROM Users WHERE Username = @p", sUser));
         }
@@ -311,15 +315,15 @@ namespace ELecture.Tests
             string sAbout = null;
             m_Console.m_Dialogs["AboutBox"] = delegate (Form dlg)
             {
-                sAbout = ((Label)ConsoleHarness.Field(dlg, "labelProduct")).Text;
+                sAbout = ((Label)WindowHarness.Field(dlg, "labelProduct")).Text;
                 dlg.Close();
             };
-            ConsoleHarness.Call(m_Console.m_Form, "aboutToolStripMenuItem_Click", null, EventArgs.Empty);
+            WindowHarness.Call(m_Console.m_Form, "aboutToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.False(string.IsNullOrEmpty(sAbout));
 
             string sUser = m_Server.AddUser("stud", "pw", "S");
             m_Console.Login(sUser, "pw");
-            ConsoleHarness.Click(m_Console.m_Form, "buttonLogin_Click");
+            WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal(ConnectionState.NotConnected, m_Console.m_Form.m_State);
 
             const string ConsoleKey = @"Software\Unreal\ELecture\Console";

@@ -10,30 +10,23 @@ using Xunit;
 namespace ELecture.Tests
 {
     /// <summary>
-    /// A console window as the program runs it (Program.g_MainForm, shown, its own timers), with
-    /// a watcher that answers the dialogs it opens: message boxes are read and closed, other
-    /// dialogs are handed to the test's handler for their type.
+    /// A program's main window, shown, with its own timers, and a watcher that answers the
+    /// dialogs it opens: message boxes are read and closed, other dialogs are handed to the
+    /// test's handler for their type.
     /// </summary>
-    public class ConsoleHarness : IDisposable
+    public class WindowHarness : IDisposable
     {
-        public FormMain m_Form;
+        Form m_Window;
         public List<string> m_Messages = new List<string>();
         public Action<string> m_OnMessage;
         public Dictionary<string, Action<Form>> m_Dialogs = new Dictionary<string, Action<Form>>();
         List<Form> m_Seen = new List<Form>();
         System.Windows.Forms.Timer m_Watcher = new System.Windows.Forms.Timer();
 
-        public ConsoleHarness(int nPort)
+        public WindowHarness(Form window)
         {
-            m_Form = new FormMain();
-            Program.g_MainForm = m_Form;
-            // The program looks for lang.lang beside its executable, the test host here; the
-            // shipped file is loaded first, so Load finds its language already there.
-            m_Form.m_Local.Load(Path.Combine(TestPaths.Root, "002_ELectureConsole", "lang.lang"));
-            m_Form.Show();
-            m_Form.m_sServerIP = "127.0.0.1";
-            m_Form.m_nServerPort = nPort;
-            m_Form.m_sCurrentLanguage = "English";
+            m_Window = window;
+            m_Window.Show();
             m_Watcher.Interval = 50;
             m_Watcher.Tick += Watch;
             m_Watcher.Start();
@@ -45,7 +38,7 @@ namespace ELecture.Tests
             m_Seen.RemoveAll(delegate (Form form) { return !form.Visible; });
             foreach (Form form in ToList(Application.OpenForms))
             {
-                if (form == m_Form || m_Seen.Contains(form) || !form.Visible)
+                if (form == m_Window || m_Seen.Contains(form) || !form.Visible)
                     continue;
                 m_Seen.Add(form);
                 FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -53,9 +46,10 @@ namespace ELecture.Tests
                 {
                     string sText = (string)text.GetValue(form);
                     m_Messages.Add(sText);
-                    form.Close();
+                    // Answered with its first button: OK, or Yes.
+                    ((Button[])Field(form, "buttons"))[0].PerformClick();
                     if (m_OnMessage != null)
-                        m_Form.BeginInvoke(new MethodInvoker(delegate { m_OnMessage(sText); }));
+                        m_Window.BeginInvoke(new MethodInvoker(delegate { m_OnMessage(sText); }));
                 }
                 else if (m_Dialogs.ContainsKey(form.GetType().Name))
                 {
@@ -112,6 +106,37 @@ namespace ELecture.Tests
             Call(obj, sHandler, obj, EventArgs.Empty);
         }
 
+        public virtual void Dispose()
+        {
+            m_Watcher.Stop();
+            m_Window.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The console's window as its Main makes it (Program.g_MainForm), pointed at a test server.
+    /// </summary>
+    public class ConsoleHarness : WindowHarness
+    {
+        public FormMain m_Form;
+
+        public ConsoleHarness(int nPort) : base(Create())
+        {
+            m_Form = Program.g_MainForm;
+            m_Form.m_sServerIP = "127.0.0.1";
+            m_Form.m_nServerPort = nPort;
+            m_Form.m_sCurrentLanguage = "English";
+        }
+
+        static FormMain Create()
+        {
+            Program.g_MainForm = new FormMain();
+            // The program looks for lang.lang beside its executable, the test host here; the
+            // shipped file is loaded first, so Load finds its language already there.
+            Program.g_MainForm.m_Local.Load(Path.Combine(TestPaths.Root, "002_ELectureConsole", "lang.lang"));
+            return Program.g_MainForm;
+        }
+
         /// <summary>
         /// Logs in through the Login button and the login dialog.
         /// </summary>
@@ -154,11 +179,10 @@ namespace ELecture.Tests
             return null;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            m_Watcher.Stop();
             m_Form.Stop();
-            m_Form.Dispose();
+            base.Dispose();
         }
     }
 }

@@ -182,7 +182,6 @@ namespace ELectureAdmin
             // remove feeds.
             feedsView.AllowNew = false;
             feedsView.AllowDelete = false;
-            this.dataGridFeeds.DataSource = feedsView;
 
             // A table style applies only when its MappingName matches the bound table's name, so
             // it is taken from the table rather than typed.
@@ -197,7 +196,7 @@ namespace ELectureAdmin
 
             foreach (ELectureCommon.AVFeedDescription afBlah in m_Feeds)
             {
-                System.Data.DataRow r = ((DataView)dataGridFeeds.DataSource).Table.NewRow();
+                System.Data.DataRow r = feedsTable.NewRow();
                 // Every feed starts unchecked, so OK stays disabled until a feed is ticked and an
                 // address is entered.
                 r[0] = false;
@@ -206,8 +205,11 @@ namespace ELectureAdmin
                 r[1] = afBlah.m_nSourceID.ToString();
                 r[2] = afBlah.m_sDescription;
                
-                ((DataView)dataGridFeeds.DataSource).Table.Rows.Add(r);
+                feedsTable.Rows.Add(r);
             }
+            // Bound after the rows are added: Mono's DataGrid loses its current row when rows
+            // are added to its empty bound list.
+            this.dataGridFeeds.DataSource = feedsView;
 
 
 

@@ -903,6 +903,10 @@ namespace ELectureAdmin
 		 *******************************************************************************/		
 		private void LoadUsers(int nLecID)
 		{	
+		    // Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+		    // the rows are added while it is unbound.
+		    DataView usersView = (DataView)dataGridUsers.DataSource;
+		    dataGridUsers.DataSource = null;
 		    try
 			{
 			    SqlConnection myConnection = new SqlConnection();
@@ -929,7 +933,7 @@ namespace ELectureAdmin
                 SqlDataReader dr = sc.ExecuteReader(CommandBehavior.CloseConnection);
                 while(dr.Read())
                 {
-                    DataRow newRow = ((DataView)dataGridUsers.DataSource).Table.NewRow();
+                    DataRow newRow = usersView.Table.NewRow();
                     // Users columns are read by ordinal: 0, 2, 3, 4 and 6 fill the grid, and 1 and
                     // 5 are skipped. GetString throws if any of these is NULL.
                     newRow[0] = dr.GetString(0);
@@ -941,15 +945,16 @@ namespace ELectureAdmin
                     if (subscribedTable.Contains(newRow[0]))
                     {
                         newRow[5] = true;
-                        ((DataView)dataGridUsers.DataSource).Table.Rows.InsertAt(newRow, 0);
+                        usersView.Table.Rows.InsertAt(newRow, 0);
                     }
                     else
                     {
                         newRow[5] = false;
-                        ((DataView)dataGridUsers.DataSource).Table.Rows.Add(newRow);
+                        usersView.Table.Rows.Add(newRow);
                     }
                 }
                 dr.Close();
+                dataGridUsers.DataSource = usersView;
             }
             catch(SqlException se)
             {
@@ -959,6 +964,8 @@ namespace ELectureAdmin
             {
                 MessageBox.Show(this, exc.Message, m_Local.GetString("Error", m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }							    
+		    if (dataGridUsers.DataSource == null)
+		        dataGridUsers.DataSource = usersView;
 		}
 		
 		private void CreateUsersGrid()
@@ -1669,15 +1676,20 @@ namespace ELectureAdmin
 			if(list == null) 
 				return;
 				
+			// Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+			// the rows are added while it is unbound.
+			DataView feedsView = (DataView)dataGridFeeds.DataSource;
+			dataGridFeeds.DataSource = null;
 			foreach(AVFeedDescription item in list)
             {
-                DataRow newRow = ((DataView)dataGridFeeds.DataSource).Table.NewRow();
+                DataRow newRow = feedsView.Table.NewRow();
                 newRow[0] = item.m_sLiveServerIPAddress;
                 newRow[1] = item.m_nSourceID.ToString();
                 newRow[2] = item.m_sDescription;
                                 
-                ((DataView)dataGridFeeds.DataSource).Table.Rows.Add(newRow);
+                feedsView.Table.Rows.Add(newRow);
             }		
+			dataGridFeeds.DataSource = feedsView;
 		}
 		
 		private List<AVFeedDescription> ExtractFeedsInfo(string sFileName)
@@ -2418,7 +2430,7 @@ namespace ELectureAdmin
 			myConnection.Close();  
 			
 			// remove from tree
-			treeViewLectures.Nodes.Remove(treeViewLectures.SelectedNode);
+			treeViewLectures.SelectedNode.Remove();
 			
 			// remove feeds
             Manager serverManager = new ManagerClass();

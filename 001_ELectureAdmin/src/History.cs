@@ -591,6 +591,10 @@ namespace ELectureAdmin
 				//create a data reader by sql command.
 				SqlDataReader dataReader = sqlCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
+				// Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+				// the rows are added while it is unbound.
+				DataView pastView = (DataView) dataGridPastLec.DataSource;
+				dataGridPastLec.DataSource = null;
 				List<string>	Res	= new List<string>();
 				LectureEvent	Event;
 				string			LectureId;
@@ -651,7 +655,7 @@ namespace ELectureAdmin
 					Score		= "";
 					ArchFeeds	= "";
 
-					DataRow newrow = ((DataView) dataGridPastLec.DataSource).Table.NewRow();
+					DataRow newrow = pastView.Table.NewRow();
 					
 					foreach (LectureEvent Ev in (List<LectureEvent>) m_LectureEvents[strLecID])
 					{
@@ -701,8 +705,9 @@ namespace ELectureAdmin
 					// the SQL delete, and it has no visible grid column.
 					newrow[7]				= strLecID;
 
-					((DataView) dataGridPastLec.DataSource).Table.Rows.Add(newrow);
+					pastView.Table.Rows.Add(newrow);
 				}
+				dataGridPastLec.DataSource = pastView;
 
 				if (((DataView) dataGridPastLec.DataSource).Table.Rows.Count != 0)
 				{
@@ -740,14 +745,18 @@ namespace ELectureAdmin
 
 		private void FillEventsTable()
 		{
+			// Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+			// the rows are added while it is unbound.
+			DataView eventsView = (DataView) dataGridLecEvents.DataSource;
+			dataGridLecEvents.DataSource = null;
 			// clear tables.
-			((DataView) dataGridLecEvents.DataSource).Table.Clear();
+			eventsView.Table.Clear();
 			string strLecID = ((DataView) dataGridPastLec.DataSource).Table.Rows[m_nPastLecRow][7].ToString();
 			if (m_LectureEvents.Contains(strLecID))
 			{
 				foreach (LectureEvent Ev in (List<LectureEvent>) m_LectureEvents[strLecID])
 				{
-					DataRow newrow = ((DataView) dataGridLecEvents.DataSource).Table.NewRow();
+					DataRow newrow = eventsView.Table.NewRow();
 
 					// Start and end events are rewritten in place on the cached LectureEvent
 					// objects: their descriptions are cleared and their types replaced by
@@ -793,9 +802,10 @@ namespace ELectureAdmin
 					newrow[1] = Ev.m_sUserName;
 					newrow[2] = Ev.m_sEventType;
 					newrow[3] = Ev.m_sEventDescription;
-					((DataView) dataGridLecEvents.DataSource).Table.Rows.Add(newrow);
+					eventsView.Table.Rows.Add(newrow);
 				}
 			}
+			dataGridLecEvents.DataSource = eventsView;
 
 			//Now fill up the list box with archived feeds
 			listBoxArchFiles.Items.Clear();

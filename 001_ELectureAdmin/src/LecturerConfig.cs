@@ -105,7 +105,11 @@ namespace ELectureAdmin
         /// </summary>
         private void LoadLecturers()
         {
-            ((DataView)dataGridLecturers.DataSource).Table.Clear();
+            // Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+            // the rows are added while it is unbound.
+            DataView lecturersView = (DataView)dataGridLecturers.DataSource;
+            dataGridLecturers.DataSource = null;
+            lecturersView.Table.Clear();
             try
             {
                 SqlConnection sqlConnection1 = new SqlConnection();
@@ -124,7 +128,7 @@ namespace ELectureAdmin
                 {
                     bFounds = true;
 
-                    r = ((DataView)dataGridLecturers.DataSource).Table.NewRow();
+                    r = lecturersView.Table.NewRow();
                     // With SELECT *, these ordinals depend on the column order of Users: 0
                     // username, 2 first name, 3 last name, 4 e-mail, 6 info. Columns 1 and 5 are
                     // not shown. A NULL in any of them makes GetString throw, which the generic
@@ -134,10 +138,11 @@ namespace ELectureAdmin
                     r[2] = myReader.GetString(3);
                     r[3] = myReader.GetString(4);
                     r[4] = myReader.GetString(6);
-                    ((DataView)dataGridLecturers.DataSource).Table.Rows.Add(r);
+                    lecturersView.Table.Rows.Add(r);
                 }
 
                 myReader.Close();
+                dataGridLecturers.DataSource = lecturersView;
                 // Only when rows exist is the first row made current and Delete (and OK in select
                 // mode) enabled.
                 if (bFounds)
@@ -164,6 +169,8 @@ namespace ELectureAdmin
                     System.Windows.Forms.MessageBoxIcon.Error
                     );
             }
+            if (dataGridLecturers.DataSource == null)
+                dataGridLecturers.DataSource = lecturersView;
         }
 
         /// <summary>
@@ -262,7 +269,13 @@ namespace ELectureAdmin
                 myCommand2.Parameters.AddWithValue("@Username", sUsername);
                 myCommand2.ExecuteNonQuery();
                 sqlConnection1.Close();
-                ((DataView)dataGridLecturers.DataSource).Table.Rows.RemoveAt(this.dataGridLecturers.CurrentCell.RowNumber);
+                // Removed while the grid is unbound: Mono's DataGrid keeps a current row past the
+                // end when the last row is removed under it.
+                DataView lecturersView = (DataView)dataGridLecturers.DataSource;
+                int nRow = this.dataGridLecturers.CurrentCell.RowNumber;
+                dataGridLecturers.DataSource = null;
+                lecturersView.Table.Rows.RemoveAt(nRow);
+                dataGridLecturers.DataSource = lecturersView;
                 // Re-evaluates Delete and OK now that the row count has changed.
                 EnableOK();
             }

@@ -52,8 +52,16 @@ namespace System.ServiceProcess
             get { return ProcessID != 0 ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped; }
         }
 
+        /// <summary>
+        /// mono-service leaves its lock file behind when stopped and will not start while it is
+        /// there, so a lock file of an ended process is removed first.
+        /// </summary>
         public void Start()
         {
+            if (ProcessID == 0)
+            {
+                File.Delete(LockFile);
+            }
             ProcessStartInfo info = new ProcessStartInfo("mono-service", "-l:" + LockFile + " -d:\"" + Path.GetDirectoryName(m_sImagePath) + "\" \"" + m_sImagePath + "\"");
             info.UseShellExecute = false;
             info.EnvironmentVariables["MONO_IOMAP"] = "all";

@@ -1,0 +1,484 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using AutoServerConfigLib;
+using ELectureCommon;
+using Microsoft.Win32;
+using Xunit;
+using AdminForm = ELectureAdmin.FormMain;
+using AdminProgram = ELectureAdmin.Program;
+
+namespace ELecture.Tests
+{
+    /// <summary>
+    /// The administration's jobs against the database and a running server.
+    /// </summary>
+    [Collection("Registry")]
+    public class AdminTests : IDisposable
+    {
+        const string S = Constants.MessageFieldsSeparatorString;
+        const string LockFile = "/tmp/ELectureServer.lock";
+        ServerHarness m_Server = new ServerHarness();
+        WindowHarness m_Admin;
+        AdminForm m_Form;
+        bool m_bLockFileMade;
+
+        public AdminTests()
+        {
+            // The service stand-in finds the server running by the process in its lock file: this
+            // test process runs it here.
+            if (!ServerRuns())
+            {
+                File.WriteAllText(LockFile, System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
+                m_bLockFileMade = true;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (m_Admin != null)
+                m_Admin.Dispose();
+            if (m_bLockFileMade || !ServerRuns())
+                File.Delete(LockFile);
+            m_Server.Dispose();
+        }
+
+        /// <summary>
+        /// The window as the admin's Main makes it: Program.g_MainForm, the registry read, shown.
+        /// </summary>
+        void Open()
+        {
+            m_Form = new AdminForm();
+            AdminProgram.g_MainForm = m_Form;
+            m_Form.ReadRegistry();
+            m_Form.m_nELectureServerPort = m_Server.m_nPort;
+            m_Form.m_sCurrentLanguage = "English";
+            // The program looks for serverlang.lang beside its executable, the test host here.
+            m_Form.m_Local.Load(Path.Combine(TestPaths.Root, "001_ELectureAdmin", "serverlang.lang"));
+            m_Admin = new WindowHarness(m_Form);
+        }
+
+        object Control(string sName)
+        {
+            return WindowHarness.Field(m_Form, sName);
+        }
+
+        TreeNode Node(string sTitle)
+        {
+            foreach (TreeNode node in ((TreeView)Control("treeViewLectures")).Nodes[0].Nodes)
+            {
+                if (node.Text == sTitle)
+                    return node;
+            }
+            return null;
+        }
+
+        void Select(string sTitle)
+        {
+            ((TreeView)Control("treeViewLectures")).SelectedNode = Node(sTitle);
+        }
+
+        string Title(string sLecturer)
+        {
+            return "Lecture of " + m_Server.m_sPrefix + sLecturer;
+        }
+
+        object LectureColumn(string sColumn, int nLecture)
+        {
+            return ServerHarness.Sql("SELECT " + sColumn + " FROM Lectures WHERE Lectureid = @p", nLecture);
+        }
+
+        [Fact]
+        public void StartsWithTheLectureTreeSwitchesLanguageAndShowsAbout()
+        {
+            m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            Open();
+            Assert.NotNull(Node(Title("lect")));
+
+            ToolStripMenuItem language = (ToolStripMenuItem)Control("languageToolStripMenuItem");
+            WindowHarness.Call(m_Form, "ToolStripMenuItem_Click", language.DropDownItems[1], EventArgs.Empty);
+            Assert.Equal("Vorlesungen", ((TreeView)Control("treeViewLectures")).Nodes[0].Text);
+
+            string sAbout = null;
+            m_Admin.m_Dialogs["AboutBox"] = delegate (Form dlg)
+            {
+                sAbout = ((Label)WindowHarness.Field(dlg, "labelProduct")).Text;
+                dlg.Close();
+            };
+            WindowHarness.Call(m_Form, "aboutToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("ELectureAdmin", sAbout);
+        }
+
+        [Fact]
+        public void AddsALectureWithALecturerChosenInTheLecturerList()
+        {
+            string sLecturer = m_Server.AddUser("lect", "pw", "L");
+            TestClient student = m_Server.Login(m_Server.AddUser("stud", "pw", "S"), "pw");
+            Open();
+            m_Admin.m_Dialogs["NewLecture"] = delegate (Form dlg)
+            {
+                WindowHarness.SetText(dlg, "textBoxTitle", m_Server.m_sPrefix + " Physics");
+                WindowHarness.Click(dlg, "buttonAddLec_Click");
+                WindowHarness.Click(dlg, "buttonOK_Click");
+            };
+            m_Admin.m_Dialogs["LecturerConfig"] = delegate (Form dlg)
+            {
+                DataGrid grid = (DataGrid)WindowHarness.Field(dlg, "dataGridLecturers");
+                for (int n = 0; n < ((DataView)grid.DataSource).Table.Rows.Count; n++)
+                {
+                    if (grid[n, 0].ToString() == sLecturer)
+                        grid.CurrentCell = new DataGridCell(n, 0);
+                }
+                WindowHarness.Click(dlg, "buttonOK_Click");
+            };
+            WindowHarness.Call(m_Form, "addNewLectureToolStripMenuItem_Click", null, EventArgs.Empty);
+
+            Assert.NotNull(Node(m_Server.m_sPrefix + " Physics"));
+            Assert.Equal("Firstlect Lastlect", ServerHarness.Sql("SELECT Lecturerfullname FROM Lectures WHERE Lecturer = @p", sLecturer));
+            // The server was told, and a logged-in console sees the new subscribable lecture.
+            Assert.Contains(m_Server.m_sPrefix + " Physics", student.Expect(MessageType.UpcomingLectures));
+        }
+
+        [Fact]
+        public void SavesLimitsScheduleDeliveryAndArchiveAndRefusesBadNumbersAndARunningLecture()
+        {
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            Open();
+            Select(Title("lect"));
+            ((CheckBox)Control("checkBoxLimitStudents")).Checked = true;
+            ((TextBox)Control("textBoxMaxStudents")).Text = "x1";
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            Assert.Equal("Enter correct students limit", m_Admin.m_Messages[0]);
+
+            ((TextBox)Control("textBoxMaxStudents")).Text = "25";
+            ((CheckBox)Control("checkBoxPeriodic")).Checked = true;
+            ListBox days = (ListBox)Control("listBoxDays");
+            days.Enabled = true;
+            days.SetSelected(0, true);
+            days.SetSelected(2, true);
+            ((RadioButton)Control("radioButtonMult")).Checked = true;
+            ((CheckBox)Control("checkBoxArchive")).Checked = true;
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            Assert.Single(m_Admin.m_Messages);
+            Assert.Equal(25, LectureColumn("Maxstudents", nLecture));
+            Assert.Equal(2 | 8, LectureColumn("Scheduledweekdays", nLecture));
+            Assert.Equal(0, LectureColumn("Unicast", nLecture));
+            Assert.Equal(1, LectureColumn("Archive", nLecture));
+
+            ((CheckBox)Control("checkBoxPeriodic")).Checked = false;
+            ((DateTimePicker)Control("dateTimePickerDate")).Value = new DateTime(2031, 3, 4);
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            Assert.Single(m_Admin.m_Messages);
+            Assert.Equal(0, LectureColumn("Scheduledweekdays", nLecture));
+            Assert.Equal(new DateTime(2031, 3, 4), ((DateTime)LectureColumn("Scheduledtime", nLecture)).Date);
+
+            ServerHarness.Sql("UPDATE Lectures SET Running = 1 WHERE Lectureid = @p", nLecture);
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            Assert.Equal("This lecture is currently running and can not be modified", m_Admin.m_Messages[1]);
+        }
+
+        /// <summary>
+        /// Adds one feed through the Add... dialog, choosing the feed type by its radio button.
+        /// </summary>
+        void AddFeed(string sRadioButton, Action<Form> fill)
+        {
+            m_Admin.m_Dialogs["AddFeeds"] = delegate (Form dlg)
+            {
+                ((RadioButton)WindowHarness.Field(dlg, sRadioButton)).Checked = true;
+                fill(dlg);
+                WindowHarness.Click(dlg, "buttonOK_Click");
+            };
+            WindowHarness.Click(m_Form, "buttonAddFeeds_Click");
+        }
+
+        [Fact]
+        public void FeedsOfEachKindAreSavedAndTheMediaServerIsTold()
+        {
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            Open();
+            Select(Title("lect"));
+            AddFeed("radioButtonSpecify", delegate (Form dlg)
+            {
+                WindowHarness.SetText(dlg, "textBoxLiveIP", "192.0.2.7");
+                WindowHarness.SetText(dlg, "textBoxLiveID", "2");
+            });
+            AddFeed("radioButtonSpecify1", delegate (Form dlg) { WindowHarness.SetText(dlg, "textBoxDynBrPwd", "secret"); });
+            AddFeed("radioButtonSpecify2", delegate (Form dlg)
+            {
+                ((ComboBox)WindowHarness.Field(dlg, "comboBoxProts")).SelectedIndex = 0;
+                WindowHarness.SetText(dlg, "textBoxRebURL", "camera.example.org/live");
+            });
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+
+            var feeds = AVFeedDescription.FromString((string)LectureColumn("Feeds", nLecture));
+            Assert.Equal(3, feeds.Count);
+            Assert.Equal("StaticLive 192.0.2.7/2", ManagerClass.g_Broadcasts[feeds[0].m_sMediaServerAlias]);
+            Assert.StartsWith("DynamicLive", ManagerClass.g_Broadcasts[feeds[1].m_sMediaServerAlias]);
+            Assert.Equal("RTSP camera.example.org/live", ManagerClass.g_Broadcasts[feeds[2].m_sMediaServerAlias]);
+
+            AddFeed("radioButtonSpecify1", delegate { });
+            Assert.Equal("The maximum number of feeds is 3. Please delete some feeds before adding new ones.", m_Admin.m_Messages[0]);
+        }
+
+        [Fact]
+        public void ImportsFeedsFromALiveServerConfigFile()
+        {
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            Open();
+            Select(Title("lect"));
+            m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg)
+            {
+                FileDialog fileDialog = (FileDialog)WindowHarness.Field(dlg, "owner");
+                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = Path.Combine(TestPaths.Root, "tests", "ELecture.Tests", "data", "ULiveMediaGrabber.config");
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
+            };
+            m_Admin.m_Dialogs["Feeds"] = delegate (Form dlg)
+            {
+                // The user ticks the feed.
+                ((DataView)((DataGrid)WindowHarness.Field(dlg, "dataGridFeeds")).DataSource).Table.Rows[0][0] = true;
+                WindowHarness.SetText(dlg, "textBoxLiveIP", "192.0.2.9");
+                WindowHarness.Click(dlg, "buttonOK_Click");
+            };
+            AddFeed("radioButtonImport", delegate { });
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+
+            var feeds = AVFeedDescription.FromString((string)LectureColumn("Feeds", nLecture));
+            Assert.Single(feeds);
+            Assert.Equal("Video: Webcam; 25 fps; 640x480. Audio: Microphone.", feeds[0].m_sDescription);
+            Assert.Equal("StaticLive 192.0.2.9/3", ManagerClass.g_Broadcasts[feeds[0].m_sMediaServerAlias]);
+        }
+
+        [Fact]
+        public void DeletesALectureButNotWhileItRuns()
+        {
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            ServerHarness.Sql("UPDATE Lectures SET Running = 1 WHERE Lectureid = @p", nLecture);
+            Open();
+            Select(Title("lect"));
+            KeyEventArgs delete = new KeyEventArgs(Keys.Delete);
+            WindowHarness.Call(m_Form, "treeViewLectures_KeyDown", null, delete);
+            Assert.Equal("This lecture is currently running and can not be deleted", m_Admin.m_Messages[0]);
+
+            ServerHarness.Sql("UPDATE Lectures SET Running = 0 WHERE Lectureid = @p", nLecture);
+            WindowHarness.Call(m_Form, "treeViewLectures_KeyDown", null, delete);
+            Assert.Equal("Are you sure to delete this lecture?", m_Admin.m_Messages[1]);
+            Assert.Null(LectureColumn("Lectureid", nLecture));
+            Assert.Null(Node(Title("lect")));
+        }
+
+        [Fact]
+        public void LecturersAreListedMadeAndDeletedButNotWhileALectureNamesThem()
+        {
+            string sBusy = m_Server.AddUser("busy", "pw", "L");
+            m_Server.AddLecture(sBusy, -1, -1, 0);
+            string sNew = m_Server.m_sPrefix + "new";
+            Open();
+            m_Admin.m_Dialogs["Lecturer"] = delegate (Form dlg)
+            {
+                WindowHarness.SetText(dlg, "textBoxUsername", sNew);
+                WindowHarness.SetText(dlg, "textBoxPassword", "pw");
+                WindowHarness.SetText(dlg, "textBoxFirstname", "Ada");
+                WindowHarness.SetText(dlg, "textBoxLastname", "Byron");
+                WindowHarness.SetText(dlg, "textBoxEmail", "ada@example.org");
+                WindowHarness.SetText(dlg, "textBoxInfo", "maths");
+                WindowHarness.Click(dlg, "buttonOK_Click");
+                if (dlg.Visible)
+                    dlg.Close();
+            };
+            string sCurrentAfterNew = null;
+            object storedPassword = null;
+            m_Admin.m_Dialogs["LecturerConfig"] = delegate (Form config)
+            {
+                DataGrid grid = (DataGrid)WindowHarness.Field(config, "dataGridLecturers");
+                DataTable table = ((DataView)grid.DataSource).Table;
+                WindowHarness.Click(config, "buttonNew_Click");
+                sCurrentAfterNew = grid[grid.CurrentRowIndex, 0].ToString();
+                storedPassword = ServerHarness.Sql("SELECT Password FROM Users WHERE Username = @p AND Usertype = 'L'", sNew);
+                WindowHarness.Click(config, "buttonNew_Click");
+                foreach (string sUser in new string[] { sBusy, sNew })
+                {
+                    for (int n = 0; n < table.Rows.Count; n++)
+                        if (grid[n, 0].ToString() == sUser)
+                            grid.CurrentCell = new DataGridCell(n, 0);
+                    WindowHarness.Click(config, "buttonDelete_Click");
+                }
+                config.Close();
+            };
+            WindowHarness.Call(m_Form, "editLecturersToolStripMenuItem_Click", null, EventArgs.Empty);
+
+            // New... made the lecturer, stored its password as the server does and chose its row.
+            Assert.Equal(sNew, sCurrentAfterNew);
+            Assert.Equal(Base64StringConverter.ToBase64("pw").Replace('=', '@'), storedPassword);
+            // The same name again is refused; the lecturer with a lecture is not deleted.
+            Assert.Equal("Such username already exists", m_Admin.m_Messages[0]);
+            Assert.StartsWith("The lecturer is configured for some lectures", m_Admin.m_Messages[1]);
+            Assert.Equal(sBusy, ServerHarness.Sql("SELECT Username FROM Users WHERE Username = @p", sBusy));
+            Assert.Null(ServerHarness.Sql("SELECT Username FROM Users WHERE Username = @p", sNew));
+            Assert.Equal(2, m_Admin.m_Messages.Count);
+        }
+
+        [Fact]
+        public void SubscriptionsAreSavedAndADeletedUserIsDisconnected()
+        {
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            string sStudent = m_Server.AddUser("stud", "pw", "S");
+            string sDeleted = m_Server.AddUser("gone", "pw", "S");
+            TestClient student = m_Server.Login(sStudent, "pw");
+            TestClient deleted = m_Server.Login(sDeleted, "pw");
+            Open();
+            Select(Title("lect"));
+            DataTable users = ((DataView)((DataGrid)Control("dataGridUsers")).DataSource).Table;
+            foreach (DataRow row in users.Rows)
+            {
+                if ((string)row[0] == sStudent)
+                {
+                    // What a click on the Subscribed box leaves behind (dataGridUsers_MouseUp).
+                    row[5] = true;
+                    row.AcceptChanges();
+                }
+            }
+            WindowHarness.Click(m_Form, "buttonSaveUsers_Click");
+            Assert.Equal(1L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p AND Lectureid = @p1", sStudent, nLecture)));
+            Assert.Contains(Title("lect") + S + "Full Name" + S, student.Expect(MessageType.UpcomingLectures));
+
+            foreach (DataRow row in users.Rows)
+            {
+                if ((string)row[0] == sDeleted)
+                {
+                    row.Delete();
+                    break;
+                }
+            }
+            Assert.Null(ServerHarness.Sql("SELECT Username FROM Users WHERE Username = @p", sDeleted));
+            Assert.True(deleted.m_Closed.WaitOne(10000));
+        }
+
+        [Fact]
+        public void HistoryShowsPastLecturesExportsAndDeletesThem()
+        {
+            string sLecturer = m_Server.AddUser("lect", "pw", "L");
+            int nLecture = m_Server.AddLecture(sLecturer, -1, -1, 0);
+            TestClient lecturer = m_Server.Login(sLecturer, "pw");
+            lecturer.Send(MessageType.StartLectureRequest, nLecture.ToString());
+            lecturer.Expect(MessageType.StartLectureAnswer);
+            lecturer.Send(MessageType.AddQuestionRequest, "Ready?");
+            lecturer.Expect(MessageType.ForwardQuestion);
+            lecturer.Send(MessageType.StopLectureRequest, "OK");
+            lecturer.Expect(MessageType.StopLectureMessage);
+            Open();
+
+            string sLecturesFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lectures.txt");
+            string sLectureFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lecture.txt");
+            string sSaveAs = null;
+            m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg)
+            {
+                FileDialog fileDialog = (FileDialog)WindowHarness.Field(dlg, "owner");
+                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = sSaveAs;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
+            };
+            object[] shown = null;
+            m_Admin.m_Dialogs["History"] = delegate (Form dlg)
+            {
+                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                DataTable table = ((DataView)past.DataSource).Table;
+                for (int n = 0; n < table.Rows.Count; n++)
+                {
+                    if ((string)table.Rows[n][0] == Title("lect"))
+                    {
+                        past.CurrentCell = new DataGridCell(n, 0);
+                        shown = table.Rows[n].ItemArray;
+                        sSaveAs = sLectureFile;
+                        WindowHarness.Click(dlg, "buttonExpLec_Click");
+                        sSaveAs = sLecturesFile;
+                        WindowHarness.Click(dlg, "buttonExpInfo_Click");
+                        table.Rows[n].Delete();
+                        break;
+                    }
+                }
+                dlg.Close();
+            };
+            WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+
+            Assert.Equal("Firstlect Lastlect", shown[1]);
+            Assert.Equal("0", shown[4]);
+            Assert.Equal("50", shown[5]);
+            string sLecture = File.ReadAllText(sLectureFile, Encoding.Unicode);
+            string sLectures = File.ReadAllText(sLecturesFile, Encoding.Unicode);
+            File.Delete(sLectureFile);
+            File.Delete(sLecturesFile);
+            Assert.Contains("Q1 Ready?", sLecture);
+            Assert.Contains(Title("lect") + " ||| Firstlect Lastlect", sLectures);
+            Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureEvents WHERE Lectureid = @p", nLecture)));
+        }
+
+        [Fact]
+        public void SettingsAreSavedToTheRegistry()
+        {
+            const string ServerKey = @"Software\Unreal\ELecture\Server";
+            object oldPort, oldFolder;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerKey))
+            {
+                oldPort = key.GetValue("Port");
+                oldFolder = key.GetValue("RootArchiveFolder");
+            }
+            Open();
+            m_Admin.m_Dialogs["Settings"] = delegate (Form dlg)
+            {
+                WindowHarness.SetText(dlg, "textBoxPort", "9123");
+                WindowHarness.SetText(dlg, "textBoxArchFolder", "/tmp/electure-archive");
+                WindowHarness.Click(dlg, "buttonOK_Click");
+            };
+            WindowHarness.Call(m_Form, "settingsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("You must restart ELecture Server for new settings to take effect", m_Admin.m_Messages[0]);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerKey, true))
+            {
+                Assert.Equal(9123, key.GetValue("Port"));
+                Assert.Equal("/tmp/electure-archive", key.GetValue("RootArchiveFolder"));
+                if (oldPort == null) key.DeleteValue("Port"); else key.SetValue("Port", oldPort);
+                if (oldFolder == null) key.DeleteValue("RootArchiveFolder"); else key.SetValue("RootArchiveFolder", oldFolder);
+            }
+            Assert.Equal(9123, m_Form.m_nELectureServerPort);
+        }
+
+        bool ServerRuns()
+        {
+            try
+            {
+                return Directory.Exists("/proc/" + File.ReadAllText(LockFile).Trim());
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        [Fact]
+        public void StartsAndStopsTheServerFromTheMenu()
+        {
+            // The installed server (the service's ImagePath), not this test's.
+            Assert.True(m_bLockFileMade, "another ELecture server runs on this machine");
+            File.Delete(LockFile);
+            m_bLockFileMade = false;
+            Open();
+            ToolStripMenuItem server = (ToolStripMenuItem)Control("stopELectureServerToolStripMenuItem");
+            WindowHarness.Call(m_Form, "optionsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("Start ELecture Server", server.Text);
+
+            WindowHarness.Call(m_Form, "stopELectureServerToolStripMenuItem_Click", null, EventArgs.Empty);
+            m_Admin.WaitFor(ServerRuns, 30);
+            WindowHarness.Call(m_Form, "optionsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("Stop ELecture Server", server.Text);
+
+            WindowHarness.Call(m_Form, "stopELectureServerToolStripMenuItem_Click", null, EventArgs.Empty);
+            m_Admin.WaitFor(() => !ServerRuns(), 30);
+            WindowHarness.Call(m_Form, "optionsToolStripMenuItem_Click", null, EventArgs.Empty);
+            Assert.Equal("Start ELecture Server", server.Text);
+        }
+    }
+}

@@ -68,18 +68,9 @@ namespace ELectureConsole
                 TextBox[] fields = checkBoxRegister.Checked ?
                     new TextBox[] { textBoxServerIP, textBoxPort, textBoxUsername, textBoxPassword, textBoxFirstname, textBoxLastname, textBoxEmail, textBoxSecretWord, textBoxInfo } :
                     new TextBox[] { textBoxServerIP, textBoxPort, textBoxUsername, textBoxPassword };
-                foreach (TextBox field in fields)
+                if (!FieldsFilled(this, fields, textBoxInfo))
                 {
-                    if (field.Text.Length == 0)
-                    {
-                        MessageBox.Show(this, GetString("Some fields are missing"), GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
-                    }
-                    if (field.Text.Length > (field == textBoxInfo ? 200 : 50))
-                    {
-                        MessageBox.Show(this, GetString("All fields must be less than 50 characters; Additional user information field must less than 200 characters"), GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        return;
-                    }
+                    return;
                 }
                 for (int i = 0; i < textBoxPort.Text.Length; ++i)
                 {
@@ -124,6 +115,30 @@ namespace ELectureConsole
                 m_bUserCancel = true;
                 CancelLogin(true);
             }
+        }
+
+        /// <summary>
+        /// True when every field is filled, up to 50 characters (the information up to 200);
+        /// otherwise the user is told so.
+        /// </summary>
+        public static bool FieldsFilled(IWin32Window owner, TextBox[] fields, TextBox info)
+        {
+            MultiLang local = Program.g_MainForm.m_Local;
+            string sLanguage = Program.g_MainForm.m_sCurrentLanguage;
+            foreach (TextBox field in fields)
+            {
+                if (field.Text.Length == 0)
+                {
+                    MessageBox.Show(owner, local.GetString("Some fields are missing", sLanguage), local.GetString("Error", sLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+                if (field.Text.Length > (field == info ? 200 : 50))
+                {
+                    MessageBox.Show(owner, local.GetString("All fields must be less than 50 characters; Additional user information field must less than 200 characters", sLanguage), local.GetString("Error", sLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+            }
+            return true;
         }
 
         private void SendLogin()

@@ -74,18 +74,9 @@ namespace ELectureConsole
             TextBox[] fields = radioButtonProfile.Checked ?
                 new TextBox[] { textBoxFirstname, textBoxLastname, textBoxEmail, textBoxSecretWord, textBoxInfo } :
                 new TextBox[] { textBoxOldPassword, textBoxNewPassword };
-            foreach (TextBox field in fields)
+            if (!MainLogin.FieldsFilled(this, fields, textBoxInfo))
             {
-                if (field.Text.Length == 0)
-                {
-                    MessageBox.Show(this, GetString("Some fields are missing"), GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-                if (field.Text.Length > (field == textBoxInfo ? 200 : 50))
-                {
-                    MessageBox.Show(this, GetString("All fields must be less than 50 characters; Additional user information field must less than 200 characters"), GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
+                return;
             }
             m_bInfoUpdate = radioButtonProfile.Checked;
             if (m_bInfoUpdate)

@@ -150,21 +150,29 @@ namespace ELecture.Tests
             return nLecture;
         }
 
-        [Fact]
-        public void StudentAttendsAsksVotesAndIsToldTheLectureEnded()
+        /// <summary>
+        /// The lecture started by a plain client of its lecturer, and the console logged in as a
+        /// subscribed student attending it.
+        /// </summary>
+        TestClient AttendAsStudent(int nLecture, out string sStudent)
         {
-            string sLecturer = m_Server.AddUser("lect", "pw", "L");
-            int nLecture = LectureWithFeeds(sLecturer);
-            string sStudent = m_Server.AddUser("stud", "pw", "S");
+            sStudent = m_Server.AddUser("stud", "pw", "S");
             ServerHarness.Sql("INSERT INTO LectureParticipants (Username, Lectureid) VALUES (@p, @p1)", sStudent, nLecture);
-            TestClient lecturer = m_Server.Login(sLecturer, "pw");
+            TestClient lecturer = m_Server.Login(m_Server.m_sPrefix + "lect", "pw");
             lecturer.Send(MessageType.StartLectureRequest, nLecture.ToString());
             lecturer.Expect(MessageType.StartLectureAnswer);
-
             m_Console.Login(sStudent, "pw");
             m_Console.WaitFor(() => m_Console.RowStatus(Title("lect")) == "Can Attend Now");
             m_Console.ClickOnLecture(Title("lect"), "buttonAttend_Click");
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.AttendingLecture);
+            return lecturer;
+        }
+
+        [Fact]
+        public void StudentAttendsAsksVotesAndIsToldTheLectureEnded()
+        {
+            string sStudent;
+            TestClient lecturer = AttendAsStudent(LectureWithFeeds(m_Server.AddUser("lect", "pw", "L")), out sStudent);
             Control player1 = (Control)WindowHarness.Field(m_Console.m_Form, "axUMediaPlayer1");
             Control player2 = (Control)WindowHarness.Field(m_Console.m_Form, "axUMediaPlayer2");
             m_Console.WaitFor(() => player1.Text == "127.0.0.1:5119 / screen");
@@ -251,17 +259,8 @@ namespace ELecture.Tests
         [Fact]
         public void StudentLeavesTheLectureSilently()
         {
-            string sLecturer = m_Server.AddUser("lect", "pw", "L");
-            int nLecture = m_Server.AddLecture(sLecturer, -1, -1, 0);
-            string sStudent = m_Server.AddUser("stud", "pw", "S");
-            ServerHarness.Sql("INSERT INTO LectureParticipants (Username, Lectureid) VALUES (@p, @p1)", sStudent, nLecture);
-            TestClient lecturer = m_Server.Login(sLecturer, "pw");
-            lecturer.Send(MessageType.StartLectureRequest, nLecture.ToString());
-            lecturer.Expect(MessageType.StartLectureAnswer);
-            m_Console.Login(sStudent, "pw");
-            m_Console.WaitFor(() => m_Console.RowStatus(Title("lect")) == "Can Attend Now");
-            m_Console.ClickOnLecture(Title("lect"), "buttonAttend_Click");
-            m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.AttendingLecture);
+            string sStudent;
+            AttendAsStudent(m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0), out sStudent);
 
             WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.LoggedIn);

@@ -70,7 +70,11 @@ namespace System.ServiceProcess
 
         public void Stop()
         {
-            Process.Start("kill", "-TERM " + ProcessID).WaitForExit();
+            int nPid = ProcessID;
+            if (nPid != 0)
+            {
+                Process.Start("kill", "-TERM " + nPid).WaitForExit();
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -232,10 +231,7 @@ namespace ELecture.Tests
             Select(Title("lect"));
             m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg)
             {
-                FileDialog fileDialog = (FileDialog)WindowHarness.Field(dlg, "owner");
-                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = Path.Combine(TestPaths.Root, "tests", "ELecture.Tests", "data", "ULiveMediaGrabber.config");
-                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
+                WindowHarness.ChooseFile(dlg, Path.Combine(TestPaths.Root, "tests", "ELecture.Tests", "data", "ULiveMediaGrabber.config"));
             };
             m_Admin.m_Dialogs["Feeds"] = delegate (Form dlg)
             {
@@ -375,13 +371,7 @@ namespace ELecture.Tests
             string sLecturesFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lectures.txt");
             string sLectureFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lecture.txt");
             string sSaveAs = null;
-            m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg)
-            {
-                FileDialog fileDialog = (FileDialog)WindowHarness.Field(dlg, "owner");
-                BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = sSaveAs;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
-            };
+            m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg) { WindowHarness.ChooseFile(dlg, sSaveAs); };
             object[] shown = null;
             m_Admin.m_Dialogs["History"] = delegate (Form dlg)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using ELectureCommon;
@@ -231,7 +230,7 @@ namespace ELecture.Tests
             m_Console.WaitFor(() => questions.Items.Count == 2);
 
             string sFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + ".txt");
-            m_Console.m_Dialogs["DialogForm"] = delegate (Form dlg) { SaveAs(dlg, sFile); };
+            m_Console.m_Dialogs["DialogForm"] = delegate (Form dlg) { WindowHarness.ChooseFile(dlg, sFile); };
             ToolStripMenuItem save = (ToolStripMenuItem)WindowHarness.Field(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem");
             WindowHarness.Call(m_Console.m_Form, "saveLectureConversationsToolStripMenuItem_Click", save, EventArgs.Empty);
             string sSaved = File.ReadAllText(sFile, Encoding.Unicode);
@@ -243,17 +242,6 @@ namespace ELecture.Tests
             Assert.Equal("OK", student.Expect(MessageType.LeaveLectureMessage));
             m_Console.WaitFor(() => m_Console.m_Form.m_State == ConnectionState.LoggedIn);
             Assert.Empty(m_Console.m_Messages);
-        }
-
-        /// <summary>
-        /// Types the file's name into Mono's save dialog and presses Save.
-        /// </summary>
-        static void SaveAs(Form dlg, string sFile)
-        {
-            object fileDialog = WindowHarness.Field(dlg, "owner");
-            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = sFile;
-            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
         }
 
         [Fact]

@@ -88,6 +88,18 @@ namespace ELecture.Tests
             return obj.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(obj);
         }
 
+        /// <summary>
+        /// Types the file's name into Mono's open or save dialog and presses its Open or Save
+        /// button.
+        /// </summary>
+        public static void ChooseFile(Form dlg, string sFile)
+        {
+            object fileDialog = Field(dlg, "owner");
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(fileDialog)).Text = sFile;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(fileDialog)).PerformClick();
+        }
+
         public static void SetText(Form form, string sControl, string sText)
         {
             ((Control)Field(form, sControl)).Text = sText;

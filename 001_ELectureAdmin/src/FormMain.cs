@@ -955,6 +955,9 @@ namespace ELectureAdmin
                 }
                 dr.Close();
                 dataGridUsers.DataSource = usersView;
+                // Mono's bool column paints row 0 from its empty edit state until that edit is aborted.
+                if (usersView.Count > 0)
+                    dataGridUsers.EndEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5], 0, true);
             }
             catch(SqlException se)
             {
@@ -1787,9 +1790,10 @@ namespace ELectureAdmin
             {
                 buttonSaveUsers.Enabled = true;
                 ((DataView)dataGridUsers.DataSource).Table.Rows[dataGridUsers.CurrentCell.RowNumber].AcceptChanges();
-                dataGridUsers.BeginEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5],
-                    dataGridUsers.CurrentCell.RowNumber);
             }
+            // Mono's DataGrid toggles a bool cell only while its column is being edited.
+            dataGridUsers.BeginEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5],
+                dataGridUsers.CurrentCell.RowNumber);
         }
         
         /// <summary>
@@ -1818,12 +1822,12 @@ namespace ELectureAdmin
                 // loop
                 for(int i=0; i<((DataView)dataGridUsers.DataSource).Table.Rows.Count; i++)
                 {
-                    // Only rows whose state is Unchanged are written, and that state marks a
-                    // toggled row. Rows filled by LoadUsers stay Added until the mouse handler
-                    // calls AcceptChanges on a row whose Subscribed value changed. After any row
-                    // deletion, the whole table is accepted, so every remaining row is Unchanged
-                    // and gets rewritten on the next save.
-                    if(((DataView)dataGridUsers.DataSource).Table.Rows[i].RowState == DataRowState.Unchanged)
+                    // Only rows whose state is Unchanged (Modified once Mono's DataGrid commits the
+                    // box again) are written, and that state marks a toggled row. Rows filled by
+                    // LoadUsers stay Added until the mouse handler calls AcceptChanges on a row
+                    // whose Subscribed value changed. After any row deletion, the whole table is
+                    // accepted, so every remaining row is Unchanged and gets rewritten on the next save.
+                    if(((DataView)dataGridUsers.DataSource).Table.Rows[i].RowState != DataRowState.Added)
                     {
                         string username = dataGridUsers[i,0].ToString();
                         bool bNewVal = Convert.ToBoolean(((DataView)dataGridUsers.DataSource).Table.Rows[i][5]);

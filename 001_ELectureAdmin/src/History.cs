@@ -140,7 +140,7 @@ namespace ELectureAdmin
 			// 
 			this.buttonExpInfo.Location = new System.Drawing.Point(627, 3);
 			this.buttonExpInfo.Name = "buttonExpInfo";
-			this.buttonExpInfo.Size = new System.Drawing.Size(111, 20);
+			this.buttonExpInfo.Size = new System.Drawing.Size(111, 22);
 			this.buttonExpInfo.TabIndex = 0;
 			this.buttonExpInfo.Text = "Export...";
 			this.buttonExpInfo.UseVisualStyleBackColor = true;
@@ -264,7 +264,7 @@ namespace ELectureAdmin
 			// 
 			this.buttonExpLec.Location = new System.Drawing.Point(627, 3);
 			this.buttonExpLec.Name = "buttonExpLec";
-			this.buttonExpLec.Size = new System.Drawing.Size(111, 20);
+			this.buttonExpLec.Size = new System.Drawing.Size(111, 22);
 			this.buttonExpLec.TabIndex = 1;
 			this.buttonExpLec.Text = "Export...";
 			this.buttonExpLec.UseVisualStyleBackColor = true;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -318,31 +319,80 @@ namespace ELecture.Tests
             Assert.Equal(2, m_Admin.m_Messages.Count);
         }
 
+        /// <summary>
+        /// The row of the user in the users grid.
+        /// </summary>
+        static int Row(DataGrid grid, string sUser)
+        {
+            int n = 0;
+            while (grid[n, 0].ToString() != sUser)
+                n++;
+            return n;
+        }
+
+        /// <summary>
+        /// A user's click on a cell: the grid takes the focus and gets the mouse down and up there.
+        /// </summary>
+        static void ClickCell(DataGrid grid, int nRow, int nColumn)
+        {
+            Rectangle cell = grid.GetCellBounds(nRow, nColumn);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            grid.Focus();
+            WindowHarness.Call(grid, "OnMouseDown", e);
+            WindowHarness.Call(grid, "OnMouseUp", e);
+        }
+
+        /// <summary>
+        /// Whether the grid paints a tick in the cell's box: dark pixels around its middle.
+        /// </summary>
+        static bool ShowsTick(DataGrid grid, int nRow, int nColumn)
+        {
+            using (Bitmap bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(0, 0, grid.Width, grid.Height));
+                Rectangle cell = grid.GetCellBounds(nRow, nColumn);
+                Point middle = new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
+                for (int x = middle.X - 4; x <= middle.X + 4; x++)
+                    for (int y = middle.Y - 4; y <= middle.Y + 4; y++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.3)
+                            return true;
+                return false;
+            }
+        }
+
         [Fact]
-        public void SubscriptionsAreSavedAndADeletedUserIsDisconnected()
+        public void SubscriptionsAreTickedSavedAndClearedAndADeletedUserIsDisconnected()
         {
             int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 0);
+            string sSubscribed = m_Server.AddUser("subs", "pw", "S");
             string sStudent = m_Server.AddUser("stud", "pw", "S");
             string sDeleted = m_Server.AddUser("gone", "pw", "S");
+            ServerHarness.Sql("INSERT INTO LectureParticipants VALUES (@p, @p1)", sSubscribed, nLecture);
             TestClient student = m_Server.Login(sStudent, "pw");
             TestClient deleted = m_Server.Login(sDeleted, "pw");
             Open();
             Select(Title("lect"));
-            DataTable users = ((DataView)((DataGrid)Control("dataGridUsers")).DataSource).Table;
-            foreach (DataRow row in users.Rows)
-            {
-                if ((string)row[0] == sStudent)
-                {
-                    // What a click on the Subscribed box leaves behind (dataGridUsers_MouseUp).
-                    row[5] = true;
-                    row.AcceptChanges();
-                }
-            }
+            DataGrid grid = (DataGrid)Control("dataGridUsers");
+            Button save = (Button)Control("buttonSaveUsers");
+            // The subscribed student is listed first, ticked; the others are not.
+            Assert.Equal(sSubscribed, grid[0, 0]);
+            Assert.True(ShowsTick(grid, 0, 5));
+            Assert.False(ShowsTick(grid, Row(grid, sStudent), 5));
+
+            // The first click makes the box current, the second ticks it; Save takes the focus.
+            ClickCell(grid, Row(grid, sStudent), 5);
+            Assert.False(save.Enabled);
+            ClickCell(grid, Row(grid, sStudent), 5);
+            Assert.True(save.Enabled);
+            ClickCell(grid, 0, 5);
+            ClickCell(grid, 0, 5);
+            save.Focus();
             WindowHarness.Click(m_Form, "buttonSaveUsers_Click");
             Assert.Equal(1L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p AND Lectureid = @p1", sStudent, nLecture)));
+            Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p", sSubscribed)));
             Assert.Contains(Title("lect") + S + "Full Name" + S, student.Expect(MessageType.UpcomingLectures));
 
-            foreach (DataRow row in users.Rows)
+            foreach (DataRow row in ((DataView)grid.DataSource).Table.Rows)
             {
                 if ((string)row[0] == sDeleted)
                 {

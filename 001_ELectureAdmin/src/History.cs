@@ -814,9 +814,9 @@ namespace ELectureAdmin
 			string[] files = sAll.Split(new char[]{'\r','\n'}, StringSplitOptions.RemoveEmptyEntries);
 			foreach (string s in files)
 			{
-				//find the file name by retrieving the sub string until the last '\'
-				int nPos = s.LastIndexOf('\\');
-				// Only the file name after the last backslash is shown. The full path stays in
+				//find the file name by retrieving the sub string until the last '\' or '/'
+				int nPos = s.LastIndexOfAny(new char[] { '\\', '/' });
+				// Only the file name after the last separator is shown. The full path stays in
 				// column 6 for opening and deleting.
 				if (nPos != -1)
 				{

@@ -1,8 +1,12 @@
 // Stand-ins for the media server's COM libraries, which cannot be had on this machine: the
 // members the server and the administration call. The media server is one process, so what it
-// is told is kept in static memory, and each call writes one line to standard output.
+// is told is kept in static memory, and each call writes one line to standard output. The
+// archival server's live sources are kept in Mono's registry, where the administration's
+// process commits them and the server's process reads them; it records into files.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Microsoft.Win32;
 
 namespace UMEDIASERVERLib
 {
@@ -78,31 +82,52 @@ namespace UEXTERNALSESSIONLib
 namespace UARCHIVALSERVERLib
 {
     /// <summary>
-    /// The archival server: records a live feed between ManualStart and ManualStop.
+    /// The archival server: records a live feed between ManualStart and ManualStop into the
+    /// folder committed for that source, in a subfolder under folder/server/alias/. There is no
+    /// media here, so a recording is one line saying which source was recorded, from when to when.
+    /// A feed without a committed source is not recorded.
     /// </summary>
     public class UArchivalControlClass
     {
         /// <summary>
-        /// Feeds being recorded, as "server/alias".
+        /// Feeds being recorded, as "server/alias" to their folder and start.
         /// </summary>
-        public static List<string> g_Recording = new List<string>();
+        public static Dictionary<string, KeyValuePair<string, DateTime>> g_Recording = new Dictionary<string, KeyValuePair<string, DateTime>>();
 
         public void ManualStart(string sMediaServerIP, string sAlias, int nParam1, int nParam2)
         {
-            lock (g_Recording)
+            string sSource = sMediaServerIP + "/" + sAlias;
+            string sFolder = UArchivalAdminLib.UArchivalAdminClass.SourceFolder(sSource);
+            if (sFolder != null)
             {
-                g_Recording.Add(sMediaServerIP + "/" + sAlias);
+                lock (g_Recording)
+                {
+                    g_Recording[sSource] = new KeyValuePair<string, DateTime>(sFolder, DateTime.Now);
+                }
             }
             Console.WriteLine("UArchivalServer: ManualStart {0} {1}", sMediaServerIP, sAlias);
         }
 
         public void ManualStop(string sMediaServerIP, string sAlias)
         {
+            string sSource = sMediaServerIP + "/" + sAlias;
+            KeyValuePair<string, DateTime> recording;
+            bool bRecording;
             lock (g_Recording)
             {
-                g_Recording.Remove(sMediaServerIP + "/" + sAlias);
+                bRecording = g_Recording.TryGetValue(sSource, out recording);
+                g_Recording.Remove(sSource);
             }
             Console.WriteLine("UArchivalServer: ManualStop {0} {1}", sMediaServerIP, sAlias);
+            if (bRecording)
+            {
+                string sDir = Path.Combine(recording.Key, sMediaServerIP, sAlias, recording.Value.ToString("yyyy-MM-dd"));
+                string sFile = Path.Combine(sDir, recording.Value.ToString("HH-mm-ss") + ".txt");
+                Directory.CreateDirectory(sDir);
+                File.WriteAllText(sFile, "Recording of the archival server stand-in (no media on this machine): live source " +
+                    sSource + " from " + recording.Value.ToString("s") + " to " + DateTime.Now.ToString("s") + Environment.NewLine);
+                Console.WriteLine("UArchivalServer: recorded {0}", sFile);
+            }
         }
     }
 }
@@ -191,10 +216,21 @@ namespace UArchivalAdminLib
     public class UArchivalAdminClass : UArchivalAdmin
     {
         /// <summary>
-        /// Committed live sources, as "server/alias" to the archive folder.
+        /// Committed live sources: values named "server/alias", holding the archive folder.
         /// </summary>
-        public static Dictionary<string, string> g_Sources = new Dictionary<string, string>();
+        const string SourcesKey = @"Software\Unreal\UArchivalServer\LiveSources";
         private List<KeyValuePair<string, string>> m_Pending = new List<KeyValuePair<string, string>>();
+
+        /// <summary>
+        /// The archive folder committed for the source, or null.
+        /// </summary>
+        public static string SourceFolder(string sSource)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(SourcesKey))
+            {
+                return key == null ? null : (string)key.GetValue(sSource);
+            }
+        }
 
         public void AddMediaServerWithHash(string sMediaServerIP, uint nPort, string sHash, string sDescription)
         {
@@ -220,14 +256,14 @@ namespace UArchivalAdminLib
 
         public void Commit()
         {
-            lock (g_Sources)
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(SourcesKey))
             {
                 foreach (KeyValuePair<string, string> change in m_Pending)
                 {
                     if (change.Value == null)
-                        g_Sources.Remove(change.Key);
+                        key.DeleteValue(change.Key, false);
                     else
-                        g_Sources[change.Key] = change.Value;
+                        key.SetValue(change.Key, change.Value);
                 }
             }
             Console.WriteLine("UArchivalServer: Commit {0} changes", m_Pending.Count);

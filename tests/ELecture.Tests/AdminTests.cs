@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -455,6 +456,61 @@ namespace ELecture.Tests
             Assert.Contains("Q1 Ready?", sLecture);
             Assert.Contains(Title("lect") + " ||| Firstlect Lastlect", sLectures);
             Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureEvents WHERE Lectureid = @p", nLecture)));
+        }
+
+        [Fact]
+        public void AnArchivedLectureListsItsRecordingInHistory()
+        {
+            string sLecturer = m_Server.AddUser("lect", "pw", "L");
+            int nLecture = m_Server.AddLecture(sLecturer, -1, -1, 0);
+            string sFolder = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-archive");
+            m_Server.m_Service.m_sArchivalRootFolder = sFolder;
+            Open();
+            m_Form.m_sRootArchiveFolder = sFolder;
+            Select(Title("lect"));
+            AddFeed("radioButtonSpecify", delegate (Form dlg)
+            {
+                WindowHarness.SetText(dlg, "textBoxLiveIP", "192.0.2.7");
+                WindowHarness.SetText(dlg, "textBoxLiveID", "2");
+            });
+            ((CheckBox)Control("checkBoxArchive")).Checked = true;
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            string sSource = "127.0.0.1/" + AVFeedDescription.FromString((string)LectureColumn("Feeds", nLecture))[0].m_sMediaServerAlias;
+
+            TestClient lecturer = m_Server.Login(sLecturer, "pw");
+            lecturer.Send(MessageType.StartLectureRequest, nLecture.ToString());
+            lecturer.Expect(MessageType.StartLectureAnswer);
+            lecturer.Send(MessageType.StopLectureRequest, "OK");
+            lecturer.Expect(MessageType.StopLectureMessage);
+
+            string sShown = null;
+            string sPath = null;
+            m_Admin.m_Dialogs["History"] = delegate (Form dlg)
+            {
+                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                DataTable table = ((DataView)past.DataSource).Table;
+                for (int n = 0; n < table.Rows.Count; n++)
+                {
+                    if ((string)table.Rows[n][0] == Title("lect"))
+                    {
+                        past.CurrentCell = new DataGridCell(n, 0);
+                        ListBox files = (ListBox)WindowHarness.Field(dlg, "listBoxArchFiles");
+                        sShown = string.Join("|", files.Items.Cast<string>());
+                        // The path that selecting the file hands to Process.Start.
+                        sPath = ((string)table.Rows[n][6]).Trim();
+                    }
+                }
+                dlg.Close();
+            };
+            WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+            string sRecording = File.ReadAllText(sPath);
+            Directory.Delete(sFolder, true);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Unreal\UArchivalServer\LiveSources", true))
+                key.DeleteValue(sSource);
+
+            Assert.Equal(Path.GetFileName(sPath), sShown);
+            Assert.StartsWith(sFolder, sPath);
+            Assert.Contains("live source " + sSource + " from ", sRecording);
         }
 
         [Fact]

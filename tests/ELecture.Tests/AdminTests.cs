@@ -405,6 +405,30 @@ namespace ELecture.Tests
             Assert.True(deleted.m_Closed.WaitOne(10000));
         }
 
+        /// <summary>
+        /// Opens Lectures History, selects the lecture's row, hands the dialog and the row to the
+        /// test and closes the dialog.
+        /// </summary>
+        void InHistory(string sTitle, Action<Form, DataRow> onRow)
+        {
+            m_Admin.m_Dialogs["History"] = delegate (Form dlg)
+            {
+                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                DataTable table = ((DataView)past.DataSource).Table;
+                for (int n = 0; n < table.Rows.Count; n++)
+                {
+                    if ((string)table.Rows[n][0] == sTitle)
+                    {
+                        past.CurrentCell = new DataGridCell(n, 0);
+                        onRow(dlg, table.Rows[n]);
+                        break;
+                    }
+                }
+                dlg.Close();
+            };
+            WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
         [Fact]
         public void HistoryShowsPastLecturesExportsAndDeletesThem()
         {
@@ -424,27 +448,15 @@ namespace ELecture.Tests
             string sSaveAs = null;
             m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg) { WindowHarness.ChooseFile(dlg, sSaveAs); };
             object[] shown = null;
-            m_Admin.m_Dialogs["History"] = delegate (Form dlg)
+            InHistory(Title("lect"), delegate (Form dlg, DataRow row)
             {
-                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
-                DataTable table = ((DataView)past.DataSource).Table;
-                for (int n = 0; n < table.Rows.Count; n++)
-                {
-                    if ((string)table.Rows[n][0] == Title("lect"))
-                    {
-                        past.CurrentCell = new DataGridCell(n, 0);
-                        shown = table.Rows[n].ItemArray;
-                        sSaveAs = sLectureFile;
-                        WindowHarness.Click(dlg, "buttonExpLec_Click");
-                        sSaveAs = sLecturesFile;
-                        WindowHarness.Click(dlg, "buttonExpInfo_Click");
-                        table.Rows[n].Delete();
-                        break;
-                    }
-                }
-                dlg.Close();
-            };
-            WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+                shown = row.ItemArray;
+                sSaveAs = sLectureFile;
+                WindowHarness.Click(dlg, "buttonExpLec_Click");
+                sSaveAs = sLecturesFile;
+                WindowHarness.Click(dlg, "buttonExpInfo_Click");
+                row.Delete();
+            });
 
             Assert.Equal("Firstlect Lastlect", shown[1]);
             Assert.Equal("0", shown[4]);
@@ -485,24 +497,13 @@ namespace ELecture.Tests
 
             string sShown = null;
             string sPath = null;
-            m_Admin.m_Dialogs["History"] = delegate (Form dlg)
+            InHistory(Title("lect"), delegate (Form dlg, DataRow row)
             {
-                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
-                DataTable table = ((DataView)past.DataSource).Table;
-                for (int n = 0; n < table.Rows.Count; n++)
-                {
-                    if ((string)table.Rows[n][0] == Title("lect"))
-                    {
-                        past.CurrentCell = new DataGridCell(n, 0);
-                        ListBox files = (ListBox)WindowHarness.Field(dlg, "listBoxArchFiles");
-                        sShown = string.Join("|", files.Items.Cast<string>());
-                        // The path that selecting the file hands to Process.Start.
-                        sPath = ((string)table.Rows[n][6]).Trim();
-                    }
-                }
-                dlg.Close();
-            };
-            WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+                ListBox files = (ListBox)WindowHarness.Field(dlg, "listBoxArchFiles");
+                sShown = string.Join("|", files.Items.Cast<string>());
+                // The path that selecting the file hands to Process.Start.
+                sPath = ((string)row[6]).Trim();
+            });
             string sRecording = File.ReadAllText(sPath);
             Directory.Delete(sFolder, true);
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Unreal\UArchivalServer\LiveSources", true))

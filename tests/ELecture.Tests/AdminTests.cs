@@ -547,7 +547,8 @@ namespace ELecture.Tests
         {
             try
             {
-                return Directory.Exists("/proc/" + File.ReadAllText(LockFile).Trim());
+                // mono-service writes its pid into the lock file a little after making it.
+                return Directory.Exists("/proc/" + Convert.ToInt32(File.ReadAllText(LockFile).Trim()));
             }
             catch
             {

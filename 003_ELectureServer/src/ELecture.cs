@@ -236,10 +236,10 @@ namespace ELectureServer
 		}
 		private void		PeriodicUpdate()
 		{
-			try
+			// Wakes every 30 seconds and ends as soon as Stop sets the event.
+			while( !this.m_StopEvent.WaitOne(30000,false))
 			{
-				// Wakes every 30 seconds and ends as soon as Stop sets the event.
-				while( !this.m_StopEvent.WaitOne(30000,false))
+				try
 				{
 					string		sString;
 					// The message starts with the emotion count, followed by one name per
@@ -266,12 +266,12 @@ namespace ELectureServer
 						}
 					}
 				}
-			}
-			catch
-			{
-				// Any exception, such as an unset lecturer or a send failure, ends this thread for
-				// good.
-				;
+				catch
+				{
+					// A failed update, such as an unset lecturer or a send failure, skips this
+					// round only; the next one comes 30 seconds later.
+					;
+				}
 			}
 		}
 	}

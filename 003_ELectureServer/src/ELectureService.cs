@@ -94,8 +94,7 @@ namespace ELectureServer
 		/// </summary>
 		protected override void OnStart(string[] args)
 		{
-			// Used when the registry key or its Port value is missing, or when anything later in
-			// the try block throws.
+			// Used when the registry key or its Port value is missing, or when reading it throws.
 			int			nServerPort = 8432;
 			
 			try
@@ -103,18 +102,20 @@ namespace ELectureServer
 				object			val;
 				Microsoft.Win32.RegistryKey			key;
 
-				// try to read port and connection string.
-				key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Unreal\ELecture\Server",true);
-					
-				val = key.GetValue("Port");
-				if( val != null )
+				// try to read port and connection string; without the key the defaults stay.
+				key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Unreal\ELecture\Server",false);
+				if( key != null )
 				{
-					nServerPort = Convert.ToInt32(val);
-				}	
-				val = key.GetValue("ConnString");
-				if( val != null )
-				{
-					this.m_sConnString = val.ToString();
+					val = key.GetValue("Port");
+					if( val != null )
+					{
+						nServerPort = Convert.ToInt32(val);
+					}	
+					val = key.GetValue("ConnString");
+					if( val != null )
+					{
+						this.m_sConnString = val.ToString();
+					}
 				}
 
 				GetSubscribeableLectures();
@@ -131,8 +132,8 @@ namespace ELectureServer
 			}
 			catch
 			{
-				// Any failure here skips the remaining setup steps, including the timer, but the
-				// listener below is still started.
+				// Any failure here, such as an unreadable Port value, skips the remaining setup
+				// steps, including the timer, but the listener below is still started.
 				;
 			}
 			finally
@@ -153,9 +154,11 @@ namespace ELectureServer
 				// first kill everything.
 				//
 				m_Listener.Stop();
-				// Throws if OnStart failed before creating the timer; the empty catch below then
-				// ends the shutdown early.
-				m_Timer.Stop();
+				// OnStart may have failed before creating the timer.
+				if( m_Timer != null )
+				{
+					m_Timer.Stop();
+				}
 				lock(m_Users)
 				{
 					foreach( ELectureUser  user in m_Users.Values)
@@ -243,13 +246,13 @@ namespace ELectureServer
 		}
 		private void GetMediaServerPort()
 		{
+			System.IO.FileStream				fs = null;
 			try
 			{
 				Microsoft.Win32.RegistryKey			key;
 				object								val;
 				char []								quotes = {'"','\\'};
 				String								sConfigPath;
-				System.IO.FileStream				fs;
 
 				key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\UMediaServer",false);
 					
@@ -297,6 +300,13 @@ namespace ELectureServer
 			catch
 			{
 				// keep default value.
+			}
+			finally
+			{
+				if( fs != null )
+				{
+					fs.Close();
+				}
 			}
 		}
 
@@ -389,18 +399,21 @@ namespace ELectureServer
 		}
 		private void ResetLectures()
 		{
+			SqlConnection			conn = new SqlConnection();
 			try
 			{
-				SqlConnection			conn = new SqlConnection();
 				conn.ConnectionString = g_Service.m_sConnString;
 				String					sQuery = "Update Lectures SET Running = 0";
 				SqlCommand				cmd = new SqlCommand(sQuery,conn);
 				conn.Open();
 				cmd.ExecuteNonQuery();		
-				conn.Close();
 			}
 			catch
 			{
+			}
+			finally
+			{
+				conn.Close();
 			}
 		}
 		/// <summary>
@@ -408,10 +421,10 @@ namespace ELectureServer
 		/// </summary>
 		public void	GetSubscribeableLectures()
 		{
+			// get lecture info.
+			SqlConnection			conn = new SqlConnection();
 			try
 			{
-				// get lecture info.
-				SqlConnection			conn = new SqlConnection();
 				conn.ConnectionString = g_Service.m_sConnString;
 				String					sQuery = "SELECT * from Lectures WHERE Studentsubscription = 1";
 				SqlCommand				cmd = new SqlCommand(sQuery,conn);
@@ -472,6 +485,11 @@ namespace ELectureServer
 				// On a database error the previous list stays as it was; it is null if no load has
 				// ever succeeded.
 				;
+			}
+			finally
+			{
+				// Also closes a reader that a failed row left open.
+				conn.Close();
 			}
 		}
 

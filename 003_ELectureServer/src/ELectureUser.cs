@@ -11,6 +11,7 @@ using UARCHIVALSERVERLib;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using ELectureCommon;
 
 namespace ELectureServer
@@ -33,9 +34,11 @@ namespace ELectureServer
 		public string m_UserGuid = Guid.NewGuid().ToString();
 
         public string m_sClientIP = ""; // assumption - IPv4
+        public bool m_bLocalClient; // connected from this machine, as the administration is
 
 		public ELectureUser(Socket sock) {
             m_sClientIP = ((IPEndPoint)sock.RemoteEndPoint).Address.ToString();
+            m_bLocalClient = IPAddress.IsLoopback(((IPEndPoint)sock.RemoteEndPoint).Address);
             m_NetworkProvider.Start(sock, new ELectureAsyncTCPEncryptedSocket.ProcessMessageType(ProcessMessage),
                                     new ELectureAsyncTCPEncryptedSocket.OnErrorType(Stop));
 		}
@@ -97,6 +100,7 @@ namespace ELectureServer
 		// User login - After user identity is determined, user is added to the hash table of registered users
 		//------------------------------------------------------------
 		private void OnLogin(string sMessage) {
+			 SqlConnection conn = new SqlConnection();
 			 try {
 				// Example for login message content: "user" "password"		
 			 	string[] arr = sMessage.Split(Constants.MessageFieldsSeparator, StringSplitOptions.RemoveEmptyEntries);
@@ -112,7 +116,6 @@ namespace ELectureServer
 
 			 	string sSqlUserName = sUserName.Replace("'","''");
 
-			 	SqlConnection conn = new SqlConnection();
 			 	conn.ConnectionString = ELectureService.g_Service.m_sConnString;
 	
 				// Look up user in the data base
@@ -196,6 +199,7 @@ namespace ELectureServer
 			 	}
 			 }
 			 catch {
+				conn.Close();
 				Stop();
 			 } 
         }
@@ -668,6 +672,7 @@ namespace ELectureServer
 		//------------------------------------------------------------
         private void OnAttendLecture(string sMessage)
         {
+			SqlConnection conn = new SqlConnection();
 			try {
                 if (m_bLecturer || m_UserName == "" || m_Lecture != null)
                 {
@@ -703,7 +708,6 @@ namespace ELectureServer
 				bool bIsFirstEntry = true;
 				int nQuestionsAskedCount = 0;
 
-				SqlConnection conn = new SqlConnection();
 				conn.ConnectionString = ELectureService.g_Service.m_sConnString;
 	
 				// Look up user's previous events for this lecture
@@ -780,6 +784,7 @@ namespace ELectureServer
 				SendLectureInfo(nQuestionsAskedCount);
 			}
 			catch {
+				conn.Close();
 				Stop();
 			}
 		}
@@ -868,6 +873,11 @@ namespace ELectureServer
                 if (!m_bLecturer)
                 {
                     Stop();
+                    return;
+                }
+                // A lecturer gives one lecture at a time
+                if (m_Lecture != null)
+                {
                     return;
                 }
 
@@ -1198,7 +1208,7 @@ namespace ELectureServer
 
                 // Add log to data base
                 // To make Eventcontent readable add question in plain format to the eventcontent with "Q" + nID
-                int nID = m_Lecture.m_nCurrentQuestionID++;
+                int nID = Interlocked.Increment(ref m_Lecture.m_nCurrentQuestionID) - 1;
 				string sQuestion = sMessage.Replace("'","''");
 				string sEventcontent = "Q" + nID.ToString() + " " + sQuestion;
                 string sType = (m_bLecturer) ? LectureEvents.LecturerQuestion.ToString() : LectureEvents.StudentQuestion.ToString();
@@ -1332,28 +1342,32 @@ namespace ELectureServer
 
                 // Decoding message
                 EmotionType emotion = (EmotionType)Convert.ToInt32(sMessage);
-                int nTotalEmotion = m_Lecture.m_EmotionCount;
-                if (emotion == EmotionType.Happy)
+                // Students post from their own connections' threads
+                lock (m_Lecture)
                 {
-                    nTotalEmotion += nStrength;
-                }
-                else
-                {
-                    if (emotion == EmotionType.Boring)
+                    int nTotalEmotion = m_Lecture.m_EmotionCount;
+                    if (emotion == EmotionType.Happy)
                     {
-                        nTotalEmotion -= nStrength;
+                        nTotalEmotion += nStrength;
                     }
+                    else
+                    {
+                        if (emotion == EmotionType.Boring)
+                        {
+                            nTotalEmotion -= nStrength;
+                        }
+                    }
+                    // Upper and lower limitation at 0 and 100
+                    if (nTotalEmotion < 0)
+                    {
+                        nTotalEmotion = 0;
+                    }
+                    if (nTotalEmotion > 100)
+                    {
+                        nTotalEmotion = 100;
+                    }
+                    m_Lecture.m_EmotionCount = nTotalEmotion;
                 }
-                // Upper and lower limitation at 0 and 100
-                if (nTotalEmotion < 0)
-                {
-                    nTotalEmotion = 0;
-                }
-                if (nTotalEmotion > 100)
-                {
-                    nTotalEmotion = 100;
-                }
-                m_Lecture.m_EmotionCount = nTotalEmotion;
             }
             catch
             {
@@ -1364,11 +1378,23 @@ namespace ELectureServer
         //------------------------------------------------------------
         // Notification processing
         //------------------------------------------------------------
+        // Notifications come from the administration only: it connects from the server's machine and does not log in
+        private bool FromAdministration()
+        {
+            return m_bLocalClient && m_UserName == "";
+        }
+
         // The lecture data has changed - refresh statistics on server, refresh general tree for connected clients
         private void OnNotifyLectureChanged()
         {
             try
             {
+                if (!FromAdministration())
+                {
+                    Stop();
+                    return;
+                }
+
                 ELectureService.g_Service.GetSubscribeableLectures();
                 lock (ELectureService.g_Service.m_Users)
                 {
@@ -1390,6 +1416,12 @@ namespace ELectureServer
         {
             try
             {
+                if (!FromAdministration())
+                {
+                    Stop();
+                    return;
+                }
+
                 ELectureUser user = null;
                 lock (ELectureService.g_Service.m_Usernames)
                 {
@@ -1412,6 +1444,12 @@ namespace ELectureServer
         {
             try
             {
+                if (!FromAdministration())
+                {
+                    Stop();
+                    return;
+                }
+
                 ELectureUser user = null;
                 lock (ELectureService.g_Service.m_Usernames)
                 {

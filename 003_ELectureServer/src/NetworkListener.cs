@@ -18,9 +18,11 @@ namespace ELectureServer
 		/// <param name="nPort">Port which the listener threadis listening on. </param>
 		public NetworkListener( int nPort)
 		{
-			// The socket is created on the new thread, so Stop called right after construction may
-			// find m_Listener still null.
+			// The socket is created before the thread starts, so Stop called right after
+			// construction closes it.
 			m_Port = nPort;
+			m_Listener = new Socket(AddressFamily.InterNetwork,
+				SocketType.Stream, ProtocolType.Tcp );
 			Thread			th;
 			th = new Thread(new ThreadStart(this.AcceptConnections));
 			th.Start();
@@ -30,53 +32,69 @@ namespace ELectureServer
 		/// </summary>
 		public void		Stop()
 		{
-			if( m_Listener != null )
+			// Cleared before the close, so the accept thread sees a stop, not an error.
+			Socket				listener = m_Listener;
+			m_Listener = null;
+			if( listener != null )
 			{
-				m_Listener.Close();
-				m_Listener = null;
+				listener.Close();
 			}
 		}
 		private void		AcceptConnections()
 		{			
 			IPEndPoint			localEndPoint = new IPEndPoint(IPAddress.Any,m_Port);
+			Socket				listener = m_Listener;
 
-			m_Listener = new Socket(localEndPoint.Address.AddressFamily,
-				SocketType.Stream, ProtocolType.Tcp );
 			try
 			{ 
-				m_Listener.Bind(localEndPoint); 
+				listener.Bind(localEndPoint); 
 				// 100 is the backlog, the number of pending connections queued before Accept.
-				m_Listener.Listen(100); 
+				listener.Listen(100); 
 
 				while(true)
 				{
-					Socket	NewClient = m_Listener.Accept();
+					Socket	NewClient = listener.Accept();
 					if( NewClient == null)
 					{
 						continue;
 					}
-					//
-					// keep tcp connection alive.
-					//
-					byte[] inValue = new byte[] {
-						1,0,0,0,168,97,0,0,2,0,0,0};
-					byte[] outValue = new byte[12];
-
-					NewClient.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive,1);
-					NewClient.IOControl(IOControlCode.KeepAliveValues, inValue , outValue  );
-	
-					ELectureUser		newUser;
-					newUser = new ELectureUser(NewClient);
-					// this just adds the client to the client list.
-					lock(ELectureService.g_Service.m_Users)
+					try
 					{
-						// Users stay keyed by guid here until they join or start a lecture.
-						ELectureService.g_Service.m_Users.Add(newUser.m_UserGuid,newUser);
+						//
+						// keep tcp connection alive.
+						//
+						byte[] inValue = new byte[] {
+							1,0,0,0,168,97,0,0,2,0,0,0};
+						byte[] outValue = new byte[12];
+
+						NewClient.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive,1);
+						NewClient.IOControl(IOControlCode.KeepAliveValues, inValue , outValue  );
+	
+						ELectureUser		newUser;
+						newUser = new ELectureUser(NewClient);
+						// this just adds the client to the client list.
+						lock(ELectureService.g_Service.m_Users)
+						{
+							// Users stay keyed by guid here until they join or start a lecture.
+							ELectureService.g_Service.m_Users.Add(newUser.m_UserGuid,newUser);
+						}
+					}
+					catch
+					{
+						// Only this client is dropped; the server goes on accepting the others.
+						NewClient.Close();
 					}
 				}
 			}
-			catch
+			catch( System.Exception e )
 			{
+				// Stop closes the socket, which ends Accept; any other end, such as a port
+				// already in use, is reported and the socket closed.
+				if( m_Listener != null )
+				{
+					ELectureService.g_Service.EventLog.WriteEntry("Not accepting connections on port " + m_Port + ": " + e.Message, System.Diagnostics.EventLogEntryType.Error);
+					listener.Close();
+				}
 			}
 		}
 	}

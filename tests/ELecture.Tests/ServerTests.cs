@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using ELectureCommon;
+using ELectureServer;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ELecture.Tests
@@ -258,6 +264,12 @@ namespace ELecture.Tests
             admin.Send(MessageType.SubscriptionStatusChanged, sUser);
             Assert.Contains(S + "Subscribed" + S, student.Expect(MessageType.UpcomingLectures));
 
+            // A logged-in console is not the administration: it is dropped, the user stays.
+            TestClient console = m_Server.Login(m_Server.AddUser("s3", "pw", "S"), "pw");
+            console.Send(MessageType.UsersChanged, m_Server.m_sPrefix + "s2");
+            Assert.True(console.m_Closed.WaitOne(10000));
+            Assert.False(deleted.m_Closed.WaitOne(0));
+
             admin.Send(MessageType.UsersChanged, m_Server.m_sPrefix + "s2");
             Assert.True(deleted.m_Closed.WaitOne(10000));
             Assert.False(student.m_Closed.WaitOne(0));
@@ -273,6 +285,49 @@ namespace ELecture.Tests
             TestClient student = m_Server.Login(m_Server.AddUser("s1", "pw", "S"), "pw");
             student.Send(MessageType.StartLectureRequest, "1");
             Assert.True(student.m_Closed.WaitOne(10000));
+        }
+
+        [Fact]
+        public void StartsOnItsDefaultsWithoutTheSettingsKeyAndGoesOnAcceptingAfterABrokenConnection()
+        {
+            // Connections reset before the server takes them fail one by one, not the listener.
+            for (int i = 0; i < 50; i++)
+            {
+                using (Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    sock.LingerState = new LingerOption(true, 0);
+                    sock.Connect(new IPEndPoint(IPAddress.Loopback, m_Server.m_nPort));
+                }
+            }
+            m_Server.Login(m_Server.AddUser("s1", "pw", "S"), "pw");
+
+            int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 1);
+            const string ServerKey = @"Software\Unreal\ELecture\Server";
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerKey))
+            {
+                foreach (string sName in key.GetValueNames())
+                    values[sName] = key.GetValue(sName);
+            }
+            Registry.LocalMachine.DeleteSubKey(ServerKey);
+            ELectureService service = new ELectureService();
+            ELectureService.g_Service = service;
+            MethodInfo onStart = typeof(ELectureService).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance);
+            try
+            {
+                onStart.Invoke(service, new object[] { new string[0] });
+                Assert.Contains(nLecture + S + "Lecture of ", service.m_sSubscribableLectures);
+            }
+            finally
+            {
+                typeof(ELectureService).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[0]);
+                ELectureService.g_Service = m_Server.m_Service;
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServerKey))
+                {
+                    foreach (KeyValuePair<string, object> value in values)
+                        key.SetValue(value.Key, value.Value);
+                }
+            }
         }
 
         [Fact]

@@ -907,9 +907,9 @@ namespace ELectureAdmin
 		    // the rows are added while it is unbound.
 		    DataView usersView = (DataView)dataGridUsers.DataSource;
 		    dataGridUsers.DataSource = null;
+		    SqlConnection myConnection = new SqlConnection();
 		    try
 			{
-			    SqlConnection myConnection = new SqlConnection();
                 myConnection.ConnectionString = m_sConnString;
             
                 string sCmd = "SELECT Username from LectureParticipants Where Lectureid = " + nLecID.ToString();
@@ -967,6 +967,10 @@ namespace ELectureAdmin
             {
                 MessageBox.Show(this, exc.Message, m_Local.GetString("Error", m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }							    
+            finally
+            {
+                myConnection.Close();
+            }
 		    if (dataGridUsers.DataSource == null)
 		        dataGridUsers.DataSource = usersView;
 		}
@@ -1135,6 +1139,8 @@ namespace ELectureAdmin
 			textBoxLecturer.Tag = lecSet.m_sLecturerUserID;
 			((DataView)dataGridFeeds.DataSource).Table.Clear();
 			FillFeedsGrid(lecSet.m_FeedsDescription);
+			// The grid shows this lecture's stored feeds, unmodified.
+			dataGridFeeds.Tag = null;
 			radioButtonUn.Checked = lecSet.m_bUnicastFeeds;
 			radioButtonMult.Checked = !lecSet.m_bUnicastFeeds;
 			checkBoxSub.Checked = lecSet.m_bSelfSubscription;
@@ -1220,9 +1226,9 @@ namespace ELectureAdmin
 		{
 		    bool bIsRunning = false;
 		    
+		    SqlConnection myConnection = new SqlConnection();
 		    try
             {
-                SqlConnection myConnection = new SqlConnection();
                 myConnection.ConnectionString = m_sConnString;
             
                 myConnection.Open();
@@ -1234,7 +1240,6 @@ namespace ELectureAdmin
                 {
                     bIsRunning = Convert.ToBoolean(obj);
                 }
-                myConnection.Close();                
             }
             catch(SqlException se)
             {
@@ -1243,6 +1248,10 @@ namespace ELectureAdmin
             catch(Exception exc)
             {
                 MessageBox.Show(this, exc.Message, m_Local.GetString("Error", m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                myConnection.Close();
             }
             
             return bIsRunning;		    
@@ -1289,6 +1298,7 @@ namespace ELectureAdmin
 			// Any failure, including a missing service key, a missing config file or an
 			// unparseable port, is swallowed and leaves m_nMediaServerPort and m_sArchivalHash as
 			// they were.
+			FileStream input = null;
 			try {
 				RegistryKey softwareKey = Registry.LocalMachine.OpenSubKey(
 						@"SYSTEM\CurrentControlSet\Services\UMediaServer", false);
@@ -1304,10 +1314,11 @@ namespace ELectureAdmin
 				impPath = impPath.Trim(charsToTrim);
 				impPath = GetUnrealFolder(impPath, "UMediaServer.exe") + @"\config.ums";
 
-				FileStream input = new FileStream(impPath, FileMode.Open);
+				input = new FileStream(impPath, FileMode.Open);
 						
 				// Each value read goes into this 256-byte buffer, so a count above 128 makes Read
-				// throw. The outer catch then keeps the default port and an empty hash.
+				// throw. The outer catch then keeps the default port and an empty hash, and the
+				// file is closed in any case.
 				byte[] nameBuff = new byte[4];
 				byte[] valueBuff = new byte[256];
 
@@ -1365,6 +1376,11 @@ namespace ELectureAdmin
 				
 			}
 			catch { }
+			finally {
+				if (input != null) {
+						input.Close();
+				}
+			}
 		}
 		
 		private void addNewLectureToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1781,15 +1797,17 @@ namespace ELectureAdmin
             }
            
             // Compare the Subscribed value before and after EndEdit to tell whether this click
-            // changed the box. Other clicks leave the row in its loaded Added state.
-            bool bOldVal = Convert.ToBoolean(((DataView)dataGridUsers.DataSource).Table.Rows[dataGridUsers.CurrentCell.RowNumber][5]);
+            // changed the box. Other clicks leave the row in its loaded Added state. The grid's
+            // row is taken through the view, whose order differs from the table's once sorted.
+            DataRow row = ((DataView)dataGridUsers.DataSource)[dataGridUsers.CurrentCell.RowNumber].Row;
+            bool bOldVal = Convert.ToBoolean(row[5]);
             dataGridUsers.EndEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5], dataGridUsers.CurrentCell.RowNumber, false);
-            bool bNewVal = Convert.ToBoolean(((DataView)dataGridUsers.DataSource).Table.Rows[dataGridUsers.CurrentCell.RowNumber][5]);
+            bool bNewVal = Convert.ToBoolean(row[5]);
 
             if (bOldVal != bNewVal)
             {
                 buttonSaveUsers.Enabled = true;
-                ((DataView)dataGridUsers.DataSource).Table.Rows[dataGridUsers.CurrentCell.RowNumber].AcceptChanges();
+                row.AcceptChanges();
             }
             // Mono's DataGrid toggles a bool cell only while its column is being edited.
             dataGridUsers.BeginEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5],
@@ -1802,6 +1820,7 @@ namespace ELectureAdmin
         /// </summary>
         private void buttonSaveUsers_Click(object sender, EventArgs e)
 		{ 
+			SqlConnection myConnection = new SqlConnection();
 			try
 			{ 
                 // check if server is running. and notify if required
@@ -1814,7 +1833,6 @@ namespace ELectureAdmin
                 }
                 catch { }
                 
-                SqlConnection myConnection = new SqlConnection();
                 myConnection.ConnectionString = m_sConnString;
                 //Open the Connection
                 myConnection.Open();
@@ -1829,7 +1847,7 @@ namespace ELectureAdmin
                     // accepted, so every remaining row is Unchanged and gets rewritten on the next save.
                     if(((DataView)dataGridUsers.DataSource).Table.Rows[i].RowState != DataRowState.Added)
                     {
-                        string username = dataGridUsers[i,0].ToString();
+                        string username = ((DataView)dataGridUsers.DataSource).Table.Rows[i][0].ToString();
                         bool bNewVal = Convert.ToBoolean(((DataView)dataGridUsers.DataSource).Table.Rows[i][5]);
     
                         // remove subscription
@@ -1861,12 +1879,11 @@ namespace ELectureAdmin
                         if (bIsServerRunning)
                         {
                             byte[] byteData = m_NetworkProvider.ComposeNetworkMessage(MessageType.SubscriptionStatusChanged,
-                                dataGridUsers[i,0].ToString());   // pass username
+                                username);   // pass username
                             NotifyServer(byteData);                            
                         }
                     }
                 }   
-                myConnection.Close();
 			}
 			catch(SqlException se)
 			{
@@ -1875,6 +1892,10 @@ namespace ELectureAdmin
 			catch(Exception exc)
 			{
 				MessageBox.Show(this, exc.Message, m_Local.GetString("Error", m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 			 			 			
 			buttonSaveUsers.Enabled = false; 
@@ -2123,6 +2144,8 @@ namespace ELectureAdmin
                             catch {}
                         }
                     }
+                    // The broadcasts now match the grid.
+                    dataGridFeeds.Tag = null;
                 }
                 else
                 {
@@ -2175,9 +2198,6 @@ namespace ELectureAdmin
                 lecSet.m_sTitle = textBoxTitle.Text;
                 lecSet.m_sLecturerUserID = textBoxLecturer.Tag.ToString();
                 lecSet.m_sLecturerName = textBoxLecturer.Text;
-                // ValidateNumericField accepts any digit string, so a value beyond int range
-                // throws here. That happens after the media and archive changes above; the catch
-                // shows the error and UpdateLecture is not reached.
                 lecSet.m_nMaxStudents = checkBoxLimitStudents.Checked ? Convert.ToInt32(textBoxMaxStudents.Text) : -1;
                 lecSet.m_nMaxStudentQuestions = checkBoxQuestions.Checked ? Convert.ToInt32(textBoxQuestions.Text) : -1;
                 lecSet.m_nMaxLateMinutes = checkBoxLate.Checked ? Convert.ToInt32(textBoxLate.Text) : -1;
@@ -2227,8 +2247,9 @@ namespace ELectureAdmin
 		}
 		
 		/// <summary>
-		/// True only if every character is a digit, so signs and spaces are rejected. An empty
-		/// string returns true, which is why callers check the length first.
+		/// True only if every character is a digit and the number fits an int, so signs and
+		/// spaces are rejected. An empty string returns true, which is why callers check the
+		/// length first.
 		/// </summary>
 		private bool ValidateNumericField(string sText)
         {
@@ -2240,7 +2261,8 @@ namespace ELectureAdmin
                 }
             }
             
-            return true;
+            int nValue;
+            return sText.Length == 0 || Int32.TryParse(sText, out nValue);
         }
 		
 		/// <summary>
@@ -2258,34 +2280,38 @@ namespace ELectureAdmin
 		    SqlConnection myConnection = new SqlConnection();
 			myConnection.ConnectionString = m_sConnString;
 			myConnection.Open();
+			try
+			{
+                string sCmd = "Update Lectures SET Lecturename = @Title" +
+                                      ", Lecturer = @Lecturer" +
+                                      ", Lecturerfullname = @FullName" +
+                                      ", Feeds = @Feeds" +
+                                      ", Studentsubscription = " + Convert.ToInt32(set.m_bSelfSubscription).ToString() +
+                                      ", Maxstudents = " + set.m_nMaxStudents.ToString() +            
+                                      ", Maxstudentquestions = " + set.m_nMaxStudentQuestions.ToString() +            
+                                      ", Maxlateminutes = " + set.m_nMaxLateMinutes.ToString() +            
+                                      ", Unicast = " + Convert.ToInt32(set.m_bUnicastFeeds).ToString() +            
+                                      ", Scheduledtime = '" + set.m_LectureStartTime.ToString("s") +            
+                                      "', Scheduledweekdays = " + set.m_nLectureDays.ToString() +
+                                      ", Archive = " + Convert.ToInt32(set.m_bArchiveFeeds).ToString() +
+                                      " WHERE Lectureid = " + set.m_nLectureID.ToString();         
 
-            string sCmd = "Update Lectures SET Lecturename = @Title" +
-                                  ", Lecturer = @Lecturer" +
-                                  ", Lecturerfullname = @FullName" +
-                                  ", Feeds = @Feeds" +
-                                  ", Studentsubscription = " + Convert.ToInt32(set.m_bSelfSubscription).ToString() +
-                                  ", Maxstudents = " + set.m_nMaxStudents.ToString() +            
-                                  ", Maxstudentquestions = " + set.m_nMaxStudentQuestions.ToString() +            
-                                  ", Maxlateminutes = " + set.m_nMaxLateMinutes.ToString() +            
-                                  ", Unicast = " + Convert.ToInt32(set.m_bUnicastFeeds).ToString() +            
-                                  ", Scheduledtime = '" + set.m_LectureStartTime.ToString("s") +            
-                                  "', Scheduledweekdays = " + set.m_nLectureDays.ToString() +
-                                  ", Archive = " + Convert.ToInt32(set.m_bArchiveFeeds).ToString() +
-                                  " WHERE Lectureid = " + set.m_nLectureID.ToString();         
-
-			SqlCommand myCommand = new SqlCommand(sCmd, myConnection);                        
-            myCommand.Parameters.AddWithValue("@Title", sTitle);
-            myCommand.Parameters.AddWithValue("@Lecturer", sLecturerUsername);
-            myCommand.Parameters.AddWithValue("@FullName", sFullName);
-            myCommand.Parameters.AddWithValue("@Feeds", sFeeds);
-            if(myCommand.ExecuteNonQuery() != 1)
-            {
-                // something is wrong...
-                MessageBox.Show(this, m_Local.GetString("Database error updating lecture", m_sCurrentLanguage), m_Local.GetString("Error", m_sCurrentLanguage), 
-                    MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }			
-			
-			myConnection.Close();            
+                SqlCommand myCommand = new SqlCommand(sCmd, myConnection);                        
+                myCommand.Parameters.AddWithValue("@Title", sTitle);
+                myCommand.Parameters.AddWithValue("@Lecturer", sLecturerUsername);
+                myCommand.Parameters.AddWithValue("@FullName", sFullName);
+                myCommand.Parameters.AddWithValue("@Feeds", sFeeds);
+                if(myCommand.ExecuteNonQuery() != 1)
+                {
+                    // something is wrong...
+                    MessageBox.Show(this, m_Local.GetString("Database error updating lecture", m_sCurrentLanguage), m_Local.GetString("Error", m_sCurrentLanguage), 
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }			
+			}
+			finally
+			{
+			    myConnection.Close();
+			}
 		}
 		
 		/// <summary>

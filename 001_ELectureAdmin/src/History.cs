@@ -466,11 +466,11 @@ namespace ELectureAdmin
 			{}
 
 			// delete from sql database
+			SqlConnection sqlConnection = new SqlConnection();
 			try
 			{
 				// Removes every event row of the lecture by its id from column 7. An error here is
 				// only shown, and the row still leaves the grid.
-				SqlConnection sqlConnection = new SqlConnection();
 				sqlConnection.ConnectionString = Program.g_MainForm.m_sConnString;
 
 				string sSQLString = "DELETE FROM LectureEvents WHERE Livelectureid = @LiveLectureId";
@@ -480,7 +480,6 @@ namespace ELectureAdmin
 
 				sqlConnection.Open();
 				sqlCommand.ExecuteNonQuery();
-				sqlConnection.Close();
 			}
 			catch (SqlException e1)
 			{
@@ -490,11 +489,16 @@ namespace ELectureAdmin
 			{
 				MessageBox.Show(this, e1.Message, Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
+			finally
+			{
+				sqlConnection.Close();
+			}
 		}
 
 		/// <summary>
 		/// AcceptChanges commits the deletion, so Rows no longer holds the deleted row and
-		/// Rows.Count and Rows[m_nPastLecRow] refer only to the remaining lectures.
+		/// Rows.Count and Rows[m_nPastLecRow] refer only to the remaining lectures. Deleting the
+		/// last row moves the shown lecture up to the new last one.
 		/// </summary>
 		private void dt_RowDeleted(object sender, DataRowChangeEventArgs e)
 		{
@@ -502,6 +506,7 @@ namespace ELectureAdmin
 
 			if (((DataView) dataGridPastLec.DataSource).Table.Rows.Count != 0)
 			{
+				m_nPastLecRow = Math.Min(m_nPastLecRow, ((DataView) dataGridPastLec.DataSource).Table.Rows.Count - 1);
 				FillEventsTable();
 			}
 			else
@@ -573,10 +578,13 @@ namespace ELectureAdmin
 		{
 			// Fills the events hashtable.
 			// Needed to fill the data grids.
+			// Create connection
+			SqlConnection sqlConnection = new SqlConnection();
+			// Mono's DataGrid loses its current row when rows are added to its empty bound list, so
+			// the rows are added while it is unbound.
+			DataView pastView = (DataView) dataGridPastLec.DataSource;
 			try
 			{
-				// Create connection
-				SqlConnection sqlConnection = new SqlConnection();
 				sqlConnection.ConnectionString = Program.g_MainForm.m_sConnString;
 
 				//set up the query.
@@ -591,9 +599,6 @@ namespace ELectureAdmin
 				//create a data reader by sql command.
 				SqlDataReader dataReader = sqlCommand.ExecuteReader(CommandBehavior.CloseConnection);
 
-				// Mono's DataGrid loses its current row when rows are added to its empty bound list, so
-				// the rows are added while it is unbound.
-				DataView pastView = (DataView) dataGridPastLec.DataSource;
 				dataGridPastLec.DataSource = null;
 				List<string>	Res	= new List<string>();
 				LectureEvent	Event;
@@ -663,11 +668,10 @@ namespace ELectureAdmin
 						{
 							Start				= Ev.m_sTime;
 
-							// The start description holds the title, then the lecturer.
-							// RemoveEmptyEntries drops empty fields, so an empty field shifts the
-							// later ones left.
-							string[] splitArr	= Ev.m_sEventDescription.Split(ELectureCommon.Constants.MessageFieldsSeparator, StringSplitOptions.RemoveEmptyEntries);
-							if (splitArr.Length > 0)
+							// The start description holds the title, then the lecturer. Empty fields
+							// are kept, so an empty title does not shift the lecturer into its place.
+							string[] splitArr	= Ev.m_sEventDescription.Split(ELectureCommon.Constants.MessageFieldsSeparator, StringSplitOptions.None);
+							if (splitArr.Length > 1)
 							{
 								Title			= splitArr[0];
 								Lec				= splitArr[1];
@@ -685,7 +689,7 @@ namespace ELectureAdmin
 							if (splitArr.Length > 0)
 							{
 								Students		= splitArr[0];
-								Score			= splitArr[1];
+								Score			= (splitArr.Length > 1) ? splitArr[1] : "";
 								for (int i = 2; i < splitArr.Length; i++)
 								{
 									ArchFeeds	= ArchFeeds + splitArr[i] + "\r\n";
@@ -729,6 +733,15 @@ namespace ELectureAdmin
 			catch (Exception e)
 			{
 				MessageBox.Show(this, e.Message, Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				sqlConnection.Close();
+				// A failed fill leaves the grid bound, with the lectures read so far.
+				if (dataGridPastLec.DataSource == null)
+				{
+					dataGridPastLec.DataSource = pastView;
+				}
 			}
 		}
 
@@ -817,10 +830,15 @@ namespace ELectureAdmin
 				//find the file name by retrieving the sub string until the last '\' or '/'
 				int nPos = s.LastIndexOfAny(new char[] { '\\', '/' });
 				// Only the file name after the last separator is shown. The full path stays in
-				// column 6 for opening and deleting.
+				// column 6 for opening and deleting. A path without a separator is shown whole,
+				// so every stored path has its entry.
 				if (nPos != -1)
 				{
 					listBoxArchFiles.Items.Add(s.Substring(nPos + 1));
+				}
+				else
+				{
+					listBoxArchFiles.Items.Add(s);
 				}
 			}
 
@@ -845,37 +863,41 @@ namespace ELectureAdmin
 				// UnicodeEncoding writes UTF-16 little-endian with a byte order mark. Fields are
 				// separated by " ||| ".
 				StreamWriter	wr	= new StreamWriter(fileStream, new UnicodeEncoding());
-
-				//print the first row (selected lecture)
-				for (int j = 0; j < 6; j++) // not including archived feeds fields
+				try
 				{
-					wr.Write(dataGridPastLec[m_nPastLecRow, j].ToString());
-					wr.Write(" ||| ");
-				}
-				// WriteLine("\r\n") ends the line and adds one blank line before the feed paths.
-				wr.WriteLine("\r\n");
-
-				//print the archived files sub table
-				string strArch = ((DataView) dataGridPastLec.DataSource).Table.Rows[m_nPastLecRow][6].ToString();
-				// The feed paths already end in "\r\n", so they print one per line, followed by
-				// one more blank line.
-				wr.WriteLine(strArch);
-
-				//print the second table (all the lecture events)
-				for (int i = 0; i < ((DataView) dataGridLecEvents.DataSource).Table.Rows.Count; i++)
-				{
-					for (int j = 0; j < 4; j++)
+					//print the first row (selected lecture)
+					for (int j = 0; j < 6; j++) // not including archived feeds fields
 					{
-						wr.Write(dataGridLecEvents[i, j].ToString());
-						if (j < 3)
-						{
-							wr.Write(" ||| ");
-						}
+						wr.Write(dataGridPastLec[m_nPastLecRow, j].ToString());
+						wr.Write(" ||| ");
 					}
-					wr.WriteLine("");
-				}
+					// WriteLine("\r\n") ends the line and adds one blank line before the feed paths.
+					wr.WriteLine("\r\n");
 
-				wr.Close();
+					//print the archived files sub table
+					string strArch = ((DataView) dataGridPastLec.DataSource).Table.Rows[m_nPastLecRow][6].ToString();
+					// The feed paths already end in "\r\n", so they print one per line, followed by
+					// one more blank line.
+					wr.WriteLine(strArch);
+
+					//print the second table (all the lecture events)
+					for (int i = 0; i < ((DataView) dataGridLecEvents.DataSource).Table.Rows.Count; i++)
+					{
+						for (int j = 0; j < 4; j++)
+						{
+							wr.Write(dataGridLecEvents[i, j].ToString());
+							if (j < 3)
+							{
+								wr.Write(" ||| ");
+							}
+						}
+						wr.WriteLine("");
+					}
+				}
+				finally
+				{
+					wr.Close();
+				}
 			}
 		}
 
@@ -900,21 +922,25 @@ namespace ELectureAdmin
 			{
 				FileStream fileStream = File.Create(ExportDialog.FileName);
 				StreamWriter	wr	= new StreamWriter(fileStream, new UnicodeEncoding());
-
-				for (int i = 0; i < ((DataView) dataGridPastLec.DataSource).Table.Rows.Count; i++)
+				try
 				{
-					for (int j = 0; j < 6; j++)
+					for (int i = 0; i < ((DataView) dataGridPastLec.DataSource).Table.Rows.Count; i++)
 					{
-						wr.Write(dataGridPastLec[i, j].ToString());
-						if (j < 5)
+						for (int j = 0; j < 6; j++)
 						{
-							wr.Write(" ||| ");
+							wr.Write(dataGridPastLec[i, j].ToString());
+							if (j < 5)
+							{
+								wr.Write(" ||| ");
+							}
 						}
+						wr.WriteLine("");
 					}
-					wr.WriteLine("");
 				}
-
-				wr.Close();
+				finally
+				{
+					wr.Close();
+				}
 			}
 		}
 

@@ -110,9 +110,9 @@ namespace ELectureAdmin
             DataView lecturersView = (DataView)dataGridLecturers.DataSource;
             dataGridLecturers.DataSource = null;
             lecturersView.Table.Clear();
+            SqlConnection sqlConnection1 = new SqlConnection();
             try
             {
-                SqlConnection sqlConnection1 = new SqlConnection();
                 sqlConnection1.ConnectionString = Program.g_MainForm.m_sConnString;
                 string sSQL = "SELECT * from Users WHERE Usertype = 'L'";
                 SqlCommand myCommand = new SqlCommand(sSQL, sqlConnection1);
@@ -168,6 +168,10 @@ namespace ELectureAdmin
                     System.Windows.Forms.MessageBoxButtons.OK,
                     System.Windows.Forms.MessageBoxIcon.Error
                     );
+            }
+            finally
+            {
+                sqlConnection1.Close();
             }
             if (dataGridLecturers.DataSource == null)
                 dataGridLecturers.DataSource = lecturersView;
@@ -231,10 +235,10 @@ namespace ELectureAdmin
         /// </summary>
         private void buttonDelete_Click(object sender, EventArgs e)
         {
+            SqlConnection sqlConnection1 = new SqlConnection();
             try
             {
                 string sUsername = dataGridLecturers[this.dataGridLecturers.CurrentCell.RowNumber, 0].ToString();
-                SqlConnection sqlConnection1 = new SqlConnection();
                 sqlConnection1.ConnectionString = Program.g_MainForm.m_sConnString;
                 string sSQL = "SELECT * from Lectures where Lecturer = @Lecturer";
                 SqlCommand myCommand = new SqlCommand(sSQL, sqlConnection1);
@@ -294,6 +298,10 @@ namespace ELectureAdmin
                     System.Windows.Forms.MessageBoxButtons.OK,
                     System.Windows.Forms.MessageBoxIcon.Error
                     );
+            }
+            finally
+            {
+                sqlConnection1.Close();
             }
         }
 

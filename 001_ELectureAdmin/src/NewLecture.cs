@@ -50,6 +50,7 @@ namespace ELectureAdmin
                 // enabled.
                 buttonOK.Enabled = (textBoxTitle.Text.Length > 0);
             }
+            configDlg.Dispose();
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace ELectureAdmin
 			// executable's own path.
 			if (m_sRootArchive == "")
 			{
-				m_sRootArchive = Application.ExecutablePath.Substring(0, Application.ExecutablePath.Length - 18);
+				m_sRootArchive = Application.StartupPath;
 			}
 
 			this.textBoxArchFolder.Text = m_sRootArchive;
@@ -49,12 +49,21 @@ namespace ELectureAdmin
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
-			// The digit filter lets only digits or empty text through, so empty is the one case
-			// refused here. The dialog stays open.
+			// The digit filter lets only digits or empty text through, so empty text and numbers
+			// beyond the port range are the cases refused here. The dialog stays open.
 			if (this.textBoxPort.Text.Length == 0)
 			{
 				MessageBox.Show(this,
 					Program.g_MainForm.m_Local.GetString("No port specified", Program.g_MainForm.m_sCurrentLanguage),
+					Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage),
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+				return;
+			}
+			if (this.textBoxPort.Text.Length > 5 || Convert.ToInt32(this.textBoxPort.Text) > 65535)
+			{
+				MessageBox.Show(this,
+					Program.g_MainForm.m_Local.GetString("Enter correct port number", Program.g_MainForm.m_sCurrentLanguage),
 					Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage),
 					MessageBoxButtons.OK, MessageBoxIcon.Error);
 
@@ -67,15 +76,21 @@ namespace ELectureAdmin
 			// Store to Registry
 			try
 			{
-				// Write access under HKLM is opened. If opening or writing fails, the exception is
-				// swallowed and the fields and DialogResult are still set. The port is stored as a
+				// Write access under HKLM is opened, and the key made if it is missing. If writing
+				// fails, the error is shown and the dialog stays open. The port is stored as a
 				// DWORD and the folder as a string.
-				Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Unreal\\ELecture\\Server", true);
+				Microsoft.Win32.RegistryKey appKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\Unreal\\ELecture\\Server");
 				appKey.SetValue("Port", m_nPort, Microsoft.Win32.RegistryValueKind.DWord);
 				appKey.SetValue("RootArchiveFolder", m_sRootArchive, Microsoft.Win32.RegistryValueKind.String);
+				appKey.Close();
 			}
-			catch
+			catch (Exception exc)
 			{
+				MessageBox.Show(this, exc.Message,
+					Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage),
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+				return;
 			}
 
 			this.DialogResult = DialogResult.OK;
@@ -109,6 +124,7 @@ namespace ELectureAdmin
 			{
 				this.textBoxArchFolder.Text = folderDlg.SelectedPath;
 			}
+			folderDlg.Dispose();
 		}
 
 		#region Windows Form Designer generated code

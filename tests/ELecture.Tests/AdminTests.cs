@@ -221,6 +221,11 @@ namespace ELecture.Tests
             Assert.StartsWith("DynamicLive", ManagerClass.g_Broadcasts[feeds[1].m_sMediaServerAlias]);
             Assert.Equal("RTSP camera.example.org/live", ManagerClass.g_Broadcasts[feeds[2].m_sMediaServerAlias]);
 
+            // A later save without a feed change keeps the broadcasts.
+            ((TextBox)Control("textBoxTitle")).Text = Title("lect") + " II";
+            WindowHarness.Click(m_Form, "buttonSave_Click");
+            Assert.Equal(AVFeedDescription.ToString(feeds), LectureColumn("Feeds", nLecture));
+
             AddFeed("radioButtonSpecify1", delegate { });
             Assert.Equal("The maximum number of feeds is 3. Please delete some feeds before adding new ones.", m_Admin.m_Messages[0]);
         }
@@ -385,8 +390,15 @@ namespace ELecture.Tests
             Assert.False(save.Enabled);
             ClickCell(grid, Row(grid, sStudent), 5);
             Assert.True(save.Enabled);
-            ClickCell(grid, 0, 5);
-            ClickCell(grid, 0, 5);
+            // Sorted by a click on the Username header, the grid's rows no longer follow the table's.
+            Rectangle first = grid.GetCellBounds(0, 0);
+            MouseEventArgs header = new MouseEventArgs(MouseButtons.Left, 1, first.X + first.Width / 2, first.Y - first.Height / 2, 0);
+            WindowHarness.Call(grid, "OnMouseDown", header);
+            WindowHarness.Call(grid, "OnMouseUp", header);
+            Assert.True(Row(grid, sSubscribed) > Row(grid, sStudent));
+            // The grid kept the focus and its box column's edit, so one click clears the box.
+            ClickCell(grid, Row(grid, sSubscribed), 5);
+            Assert.False(ShowsTick(grid, Row(grid, sSubscribed), 5));
             save.Focus();
             WindowHarness.Click(m_Form, "buttonSaveUsers_Click");
             Assert.Equal(1L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p AND Lectureid = @p1", sStudent, nLecture)));
@@ -406,27 +418,38 @@ namespace ELecture.Tests
         }
 
         /// <summary>
-        /// Opens Lectures History, selects the lecture's row, hands the dialog and the row to the
-        /// test and closes the dialog.
+        /// Opens Lectures History, selects the first row showing sText in the column, hands the
+        /// dialog and the row to the test and closes the dialog.
         /// </summary>
-        void InHistory(string sTitle, Action<Form, DataRow> onRow)
+        void InHistory(int nColumn, string sText, Action<Form, DataRow> onRow)
         {
+            Exception failure = null;
             m_Admin.m_Dialogs["History"] = delegate (Form dlg)
             {
-                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
-                DataTable table = ((DataView)past.DataSource).Table;
-                for (int n = 0; n < table.Rows.Count; n++)
+                try
                 {
-                    if ((string)table.Rows[n][0] == sTitle)
+                    DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                    DataTable table = ((DataView)past.DataSource).Table;
+                    for (int n = 0; n < table.Rows.Count; n++)
                     {
-                        past.CurrentCell = new DataGridCell(n, 0);
-                        onRow(dlg, table.Rows[n]);
-                        break;
+                        if ((string)table.Rows[n][nColumn] == sText)
+                        {
+                            past.CurrentCell = new DataGridCell(n, 0);
+                            onRow(dlg, table.Rows[n]);
+                            break;
+                        }
                     }
+                }
+                catch (Exception e)
+                {
+                    // Reported to the test once the dialog is closed.
+                    failure = e;
                 }
                 dlg.Close();
             };
             WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
+            if (failure != null)
+                throw failure;
         }
 
         [Fact]
@@ -441,14 +464,39 @@ namespace ELecture.Tests
             lecturer.Expect(MessageType.ForwardQuestion);
             lecturer.Send(MessageType.StopLectureRequest, "OK");
             lecturer.Expect(MessageType.StopLectureMessage);
+            // A later lecture, its title cleared, is listed last.
+            string sLecturer2 = m_Server.AddUser("lect2", "pw", "L");
+            int nLecture2 = m_Server.AddLecture(sLecturer2, -1, -1, 0);
+            ServerHarness.Sql("UPDATE Lectures SET Lecturename = '' WHERE Lectureid = @p", nLecture2);
+            TestClient lecturer2 = m_Server.Login(sLecturer2, "pw");
+            lecturer2.Send(MessageType.StartLectureRequest, nLecture2.ToString());
+            lecturer2.Expect(MessageType.StartLectureAnswer);
+            lecturer2.Send(MessageType.StopLectureRequest, "OK");
+            lecturer2.Expect(MessageType.StopLectureMessage);
             Open();
+
+            // Deleting the shown last row with the grid's Delete key shows the lecture before it.
+            string sEventsShown = null;
+            InHistory(1, "Firstlect2 Lastlect2", delegate (Form dlg, DataRow row)
+            {
+                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                Rectangle cell = past.GetCellBounds(past.CurrentCell.RowNumber, 0);
+                MouseEventArgs rowHeader = new MouseEventArgs(MouseButtons.Left, 1, cell.X - 5, cell.Y + cell.Height / 2, 0);
+                WindowHarness.Call(past, "OnMouseDown", rowHeader);
+                WindowHarness.Call(past, "OnMouseUp", rowHeader);
+                WindowHarness.Call(past, "ProcessDialogKey", Keys.Delete);
+                DataTable events = ((DataView)((DataGrid)WindowHarness.Field(dlg, "dataGridLecEvents")).DataSource).Table;
+                sEventsShown = string.Join("|", events.Rows.Cast<DataRow>().Select(r => r[3]));
+            });
+            Assert.Contains("Q1 Ready?", sEventsShown);
+            Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureEvents WHERE Lectureid = @p", nLecture2)));
 
             string sLecturesFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lectures.txt");
             string sLectureFile = Path.Combine(Path.GetTempPath(), m_Server.m_sPrefix + "-lecture.txt");
             string sSaveAs = null;
             m_Admin.m_Dialogs["DialogForm"] = delegate (Form dlg) { WindowHarness.ChooseFile(dlg, sSaveAs); };
             object[] shown = null;
-            InHistory(Title("lect"), delegate (Form dlg, DataRow row)
+            InHistory(0, Title("lect"), delegate (Form dlg, DataRow row)
             {
                 shown = row.ItemArray;
                 sSaveAs = sLectureFile;
@@ -497,7 +545,7 @@ namespace ELecture.Tests
 
             string sShown = null;
             string sPath = null;
-            InHistory(Title("lect"), delegate (Form dlg, DataRow row)
+            InHistory(0, Title("lect"), delegate (Form dlg, DataRow row)
             {
                 ListBox files = (ListBox)WindowHarness.Field(dlg, "listBoxArchFiles");
                 sShown = string.Join("|", files.Items.Cast<string>());

@@ -54,12 +54,18 @@ namespace ELectureConsole
                         return;
                     }
                 }
+                if (textBoxPort.Text.Length > 5 || Convert.ToInt32(textBoxPort.Text) > 65535)
+                {
+                    textBoxPort.Text = "";
+                    MessageBox.Show(this, Program.g_MainForm.m_Local.GetString("Enter correct port number", Program.g_MainForm.m_sCurrentLanguage), Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 if (textBoxUsername.Text.Length > 50 || textBoxSecretWord.Text.Length > 50)
                 {
                     MessageBox.Show(this, Program.g_MainForm.m_Local.GetString("All fields must be less than 50 characters; Additional user information field must less than 200 characters", Program.g_MainForm.m_sCurrentLanguage), Program.g_MainForm.m_Local.GetString("Error", Program.g_MainForm.m_sCurrentLanguage), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                if (textBoxServerIP.Text != Program.g_MainForm.m_sServerIP)
+                if (textBoxServerIP.Text != Program.g_MainForm.m_sServerIP || textBoxPort.Text != Program.g_MainForm.m_nServerPort.ToString())
                 {
                     Program.g_MainForm.Stop();
                 }
@@ -137,6 +143,8 @@ namespace ELectureConsole
             {
                 String[] sFields = Program.g_MainForm.m_LoginFromMessage.m_sMessage.Split(Constants.MessageFieldsSeparator,
                                                                            StringSplitOptions.RemoveEmptyEntries);
+                // Read once: a retry on the same connection waits for its own answer.
+                Program.g_MainForm.m_LoginFromMessage = null;
                 String sError = sFields[0];
 
                 if (Char.IsDigit(sError[0]))

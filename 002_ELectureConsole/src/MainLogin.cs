@@ -81,6 +81,12 @@ namespace ELectureConsole
                         return;
                     }
                 }
+                if (textBoxPort.Text.Length > 5 || Convert.ToInt32(textBoxPort.Text) > 65535)
+                {
+                    textBoxPort.Text = "";
+                    MessageBox.Show(this, GetString("Enter correct port number"), GetString("Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 if (textBoxServerIP.Text != Program.g_MainForm.m_sServerIP || textBoxPort.Text != Program.g_MainForm.m_nServerPort.ToString())
                 {
                     Program.g_MainForm.Stop();

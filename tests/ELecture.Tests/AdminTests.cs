@@ -423,33 +423,22 @@ namespace ELecture.Tests
         /// </summary>
         void InHistory(int nColumn, string sText, Action<Form, DataRow> onRow)
         {
-            Exception failure = null;
             m_Admin.m_Dialogs["History"] = delegate (Form dlg)
             {
-                try
+                DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
+                DataTable table = ((DataView)past.DataSource).Table;
+                for (int n = 0; n < table.Rows.Count; n++)
                 {
-                    DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
-                    DataTable table = ((DataView)past.DataSource).Table;
-                    for (int n = 0; n < table.Rows.Count; n++)
+                    if ((string)table.Rows[n][nColumn] == sText)
                     {
-                        if ((string)table.Rows[n][nColumn] == sText)
-                        {
-                            past.CurrentCell = new DataGridCell(n, 0);
-                            onRow(dlg, table.Rows[n]);
-                            break;
-                        }
+                        past.CurrentCell = new DataGridCell(n, 0);
+                        onRow(dlg, table.Rows[n]);
+                        break;
                     }
-                }
-                catch (Exception e)
-                {
-                    // Reported to the test once the dialog is closed.
-                    failure = e;
                 }
                 dlg.Close();
             };
             WindowHarness.Call(m_Form, "lecturesHistoryToolStripMenuItem_Click", null, EventArgs.Empty);
-            if (failure != null)
-                throw failure;
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ELectureCommon;
 using ELectureConsole;
 using Microsoft.Win32;
+using MySqlConnector;
 using Xunit;
 
 namespace ELecture.Tests
@@ -128,14 +129,27 @@ namespace ELecture.Tests
             };
             m_Console.m_Dialogs["ForgotPassword"] = delegate (Form dlg)
             {
-                WindowHarness.SetText(dlg, "textBoxSecretWord", "secret");
+                WindowHarness.SetText(dlg, "textBoxSecretWord", "wrong");
                 WindowHarness.Click(dlg, "buttonForgot_Click");
+                m_Console.WaitFor(() => m_Console.m_Messages.Count == 1);
+                // The retry goes over the same connection; while the locked Users table holds
+                // its answer back, the first answer is not shown again.
+                using (MySqlConnection conn = ServerHarness.OpenDatabase())
+                {
+                    new MySqlCommand("LOCK TABLES Users WRITE", conn).ExecuteNonQuery();
+                    WindowHarness.SetText(dlg, "textBoxSecretWord", "secret");
+                    WindowHarness.Click(dlg, "buttonForgot_Click");
+                    DateTime held = DateTime.Now.AddSeconds(1.5);
+                    m_Console.WaitFor(() => DateTime.Now > held);
+                    new MySqlCommand("UNLOCK TABLES", conn).ExecuteNonQuery();
+                }
                 m_Console.WaitFor(() => ((Label)WindowHarness.Field(dlg, "labelPwd")).Visible);
                 sShown = ((Label)WindowHarness.Field(dlg, "labelPwd")).Text;
                 dlg.Close();
             };
             WindowHarness.Click(m_Console.m_Form, "buttonLogin_Click");
             Assert.Equal("my pw", sShown);
+            Assert.Equal(new string[] { "Incorrect credentials" }, m_Console.m_Messages);
         }
 
         /// <summary>

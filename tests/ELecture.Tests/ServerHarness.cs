@@ -65,11 +65,20 @@ namespace ELecture.Tests
             Sql("DELETE FROM Users WHERE Username LIKE @p", m_sPrefix + "%");
         }
 
+        /// <summary>
+        /// A connection of the test's own to the database the server uses.
+        /// </summary>
+        public static MySqlConnection OpenDatabase()
+        {
+            MySqlConnection conn = new MySqlConnection("Server=/run/mysqld/mysqld.sock;Protocol=Unix;Database=ELecture;User ID=" + Environment.UserName);
+            conn.Open();
+            return conn;
+        }
+
         public static object Sql(string sSql, params object[] values)
         {
-            using (MySqlConnection conn = new MySqlConnection("Server=/run/mysqld/mysqld.sock;Protocol=Unix;Database=ELecture;User ID=" + Environment.UserName))
+            using (MySqlConnection conn = OpenDatabase())
             {
-                conn.Open();
                 MySqlCommand command = new MySqlCommand(sSql, conn);
                 for (int i = 0; i < values.Length; i++)
                     command.Parameters.AddWithValue(i == 0 ? "@p" : "@p" + i, values[i]);

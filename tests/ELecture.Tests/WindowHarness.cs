@@ -21,6 +21,7 @@ namespace ELecture.Tests
         public Action<string> m_OnMessage;
         public Dictionary<string, Action<Form>> m_Dialogs = new Dictionary<string, Action<Form>>();
         List<Form> m_Seen = new List<Form>();
+        Exception m_Failure;
         System.Windows.Forms.Timer m_Watcher = new System.Windows.Forms.Timer();
 
         public WindowHarness(Form window)
@@ -56,7 +57,20 @@ namespace ELecture.Tests
                     // Run from the message loop, not inside this timer's tick: a handler may open
                     // another modal dialog, and the watcher must go on ticking under it.
                     Action<Form> handler = m_Dialogs[form.GetType().Name];
-                    form.BeginInvoke(new MethodInvoker(delegate { handler(form); }));
+                    form.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        try
+                        {
+                            handler(form);
+                        }
+                        catch (Exception failure)
+                        {
+                            // The dialog is closed so that the test goes on; the failure is
+                            // reported when the window is disposed.
+                            m_Failure = failure;
+                            form.Close();
+                        }
+                    }));
                 }
             }
         }
@@ -122,6 +136,8 @@ namespace ELecture.Tests
         {
             m_Watcher.Stop();
             m_Window.Dispose();
+            if (m_Failure != null)
+                throw m_Failure;
         }
     }
 

@@ -36,16 +36,16 @@ namespace Setup
                     // Repaints the status label before WaitForExit blocks the UI thread.
                     Application.DoEvents();
 
-                    // Removes the last 10 characters of the executable path, e.g. "\Setup.exe", to
-                    // get the launcher's folder. The quotes keep paths with spaces intact for
-                    // msiexec.
-                    string msiPath1 = "\"" + Application.ExecutablePath.Substring(0, Application.ExecutablePath.Length - 10) + "\\bin\\UMediaServer.msi\"";
+                    // The packages lie in bin beside the launcher, whatever its file is called. The
+                    // quotes keep paths with spaces intact for msiexec.
+                    string msiPath1 = "\"" + Application.StartupPath + "\\bin\\UMediaServer.msi\"";
                     // "start /wait" makes cmd return only after msiexec ends. cmd's exit code is
                     // not msiexec's, so success is judged from the registry afterwards.
                     ProcessStartInfo chSINFO1 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath1));
                     chSINFO1.WindowStyle = ProcessWindowStyle.Hidden;
                     Process process1 = Process.Start(chSINFO1);
                     process1.WaitForExit();
+                    process1.Close();
 
                     int msver = GetMSVersion();
                     // Version is encoded as major*10+minor, so 7.5 gives 75. A result of 0 means
@@ -70,11 +70,12 @@ namespace Setup
 
                     Application.DoEvents();
 
-                    string msiPath2 = "\"" + Application.ExecutablePath.Substring(0, Application.ExecutablePath.Length - 10) + "\\bin\\UArchivalServer.msi\"";
+                    string msiPath2 = "\"" + Application.StartupPath + "\\bin\\UArchivalServer.msi\"";
                     ProcessStartInfo chSINFO2 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath2));
                     chSINFO2.WindowStyle = ProcessWindowStyle.Hidden; 
                     Process process2 = Process.Start(chSINFO2);
                     process2.WaitForExit();
+                    process2.Close();
 
                     if (!CheckArchivalServer())
                     {
@@ -93,15 +94,15 @@ namespace Setup
                 labelStatus.Text = "Installing eLecture Server...";
 
                 Application.DoEvents();
-                string msiPath = "\"" + Application.ExecutablePath.Substring(0, Application.ExecutablePath.Length - 10) + "\\bin\\ELectureServer.msi\"";
+                string msiPath = "\"" + Application.StartupPath + "\\bin\\ELectureServer.msi\"";
                 // Run directly and with its own UI, so ExitCode is msiexec's own result. 0 means
-                // success.
+                // success, as do 1641 and 3010, success with a restart initiated or required.
                 ProcessStartInfo chSINFO = new ProcessStartInfo("msiexec.exe", string.Format("/i {0}", msiPath));
 
                 Process process = Process.Start(chSINFO);
                 process.WaitForExit();
 
-                if (process.ExitCode == 0)
+                if (process.ExitCode == 0 || process.ExitCode == 1641 || process.ExitCode == 3010)
                 {
                     labelStatus.Text = "eLecture Server installed successfully!";
                 }
@@ -109,6 +110,7 @@ namespace Setup
                 {
                     labelStatus.Text = "Installation did not complete.";
                 }
+                process.Close();
             }
             catch
             {
@@ -182,6 +184,7 @@ namespace Setup
                 // A missing key makes key null; the exception is swallowed and instances stays
                 // null.
                 instances = (string[])key.GetValue("InstalledInstances");
+                key.Close();
             }
             catch
             {
@@ -197,6 +200,7 @@ namespace Setup
                     { 
                         RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server", false);
                         instances = (string[])key.GetValue("InstalledInstances");
+                        key.Close();
                     }
                     catch
                     {
@@ -216,6 +220,7 @@ namespace Setup
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\UArchivalServer");
                 object val = key.GetValue("ImagePath");
+                key.Close();
                 if (val == null)
                 {
                     return false;
@@ -237,6 +242,7 @@ namespace Setup
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\UMediaServer");
                 object val = key.GetValue("ImagePath");
+                key.Close();
                 if (val == null)
                 {
                     value = 0;

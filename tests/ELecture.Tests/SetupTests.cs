@@ -23,9 +23,9 @@ namespace ELecture.Tests
         public SetupTests()
         {
             TestPaths.PutStubsOnPath();
-            // Setup.exe looks for bin\ELectureServer.msi beside itself: its folder is the
-            // executable path less 10 characters.
-            string sFolder = Application.ExecutablePath.Substring(0, Application.ExecutablePath.Length - 10);
+            // Setup looks for bin\ELectureServer.msi beside its executable, here the test host,
+            // whose file name is not Setup.exe.
+            string sFolder = Path.GetDirectoryName(Application.ExecutablePath);
             m_sPackage = Path.Combine(sFolder, "bin", "ELectureServer.msi");
             DeleteKeys();
         }

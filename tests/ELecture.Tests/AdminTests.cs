@@ -554,7 +554,7 @@ namespace ELecture.Tests
         [Fact]
         public void SettingsAreSavedToTheRegistry()
         {
-            const string ServerKey = @"Software\Unreal\ELecture\Server";
+            const string ServerKey = ServerHarness.ServerKey;
             object oldPort, oldFolder;
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerKey))
             {

@@ -20,7 +20,7 @@ namespace ELecture.Tests
     /// </summary>
     public class ServerHarness : IDisposable
     {
-        const string ServerKey = @"Software\Unreal\ELecture\Server";
+        public const string ServerKey = @"Software\Unreal\ELecture\Server";
         static int g_nNextPort = 18432 + new Random().Next(1000);
 
         public ELectureService m_Service;
@@ -51,7 +51,15 @@ namespace ELecture.Tests
 
         public void Invoke(string sMethod, object[] args)
         {
-            typeof(ELectureService).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(m_Service, args);
+            Invoke(m_Service, sMethod, args);
+        }
+
+        /// <summary>
+        /// Calls one of the service's own handlers, as the service host does.
+        /// </summary>
+        public static void Invoke(ELectureService service, string sMethod, object[] args)
+        {
+            typeof(ELectureService).GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(service, args);
         }
 
         public void Dispose()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using ELectureCommon;
 using ELectureServer;
@@ -302,27 +301,25 @@ namespace ELecture.Tests
             m_Server.Login(m_Server.AddUser("s1", "pw", "S"), "pw");
 
             int nLecture = m_Server.AddLecture(m_Server.AddUser("lect", "pw", "L"), -1, -1, 1);
-            const string ServerKey = @"Software\Unreal\ELecture\Server";
             Dictionary<string, object> values = new Dictionary<string, object>();
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerKey))
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ServerHarness.ServerKey))
             {
                 foreach (string sName in key.GetValueNames())
                     values[sName] = key.GetValue(sName);
             }
-            Registry.LocalMachine.DeleteSubKey(ServerKey);
+            Registry.LocalMachine.DeleteSubKey(ServerHarness.ServerKey);
             ELectureService service = new ELectureService();
             ELectureService.g_Service = service;
-            MethodInfo onStart = typeof(ELectureService).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance);
             try
             {
-                onStart.Invoke(service, new object[] { new string[0] });
+                ServerHarness.Invoke(service, "OnStart", new object[] { new string[0] });
                 Assert.Contains(nLecture + S + "Lecture of ", service.m_sSubscribableLectures);
             }
             finally
             {
-                typeof(ELectureService).GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[0]);
+                ServerHarness.Invoke(service, "OnStop", new object[0]);
                 ELectureService.g_Service = m_Server.m_Service;
-                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServerKey))
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServerHarness.ServerKey))
                 {
                     foreach (KeyValuePair<string, object> value in values)
                         key.SetValue(value.Key, value.Value);

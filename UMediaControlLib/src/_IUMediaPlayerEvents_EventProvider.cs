@@ -25,14 +25,12 @@ namespace UMediaControlLib
                 // A new sink is created per handler, even for one already added. Adding the same
                 // handler twice makes two sinks with two cookies, and each removal undoes only
                 // one.
-                _IUMediaPlayerEvents_SinkHelper helper2 = new _IUMediaPlayerEvents_SinkHelper();
-                int num1 = 0;
+                _IUMediaPlayerEvents_SinkHelper sinkHelper = new _IUMediaPlayerEvents_SinkHelper();
                 // The cookie from Advise is what Unadvise needs later. If Advise throws, the
                 // helper is never added to the list.
-                this.m_ConnectionPoint.Advise(helper2, out num1);
-                helper2.m_dwCookie = num1;
-                helper2.m_OnResizeDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper2);
+                this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
+                sinkHelper.m_OnResizeDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -52,12 +50,10 @@ namespace UMediaControlLib
                 {
                     this.Init();
                 }
-                _IUMediaPlayerEvents_SinkHelper helper2 = new _IUMediaPlayerEvents_SinkHelper();
-                int num1 = 0;
-                this.m_ConnectionPoint.Advise(helper2, out num1);
-                helper2.m_dwCookie = num1;
-                helper2.m_OnStartDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper2);
+                _IUMediaPlayerEvents_SinkHelper sinkHelper = new _IUMediaPlayerEvents_SinkHelper();
+                this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
+                sinkHelper.m_OnStartDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -77,12 +73,10 @@ namespace UMediaControlLib
                 {
                     this.Init();
                 }
-                _IUMediaPlayerEvents_SinkHelper helper2 = new _IUMediaPlayerEvents_SinkHelper();
-                int num1 = 0;
-                this.m_ConnectionPoint.Advise(helper2, out num1);
-                helper2.m_dwCookie = num1;
-                helper2.m_OnPauseDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper2);
+                _IUMediaPlayerEvents_SinkHelper sinkHelper = new _IUMediaPlayerEvents_SinkHelper();
+                this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
+                sinkHelper.m_OnPauseDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -102,12 +96,10 @@ namespace UMediaControlLib
                 {
                     this.Init();
                 }
-                _IUMediaPlayerEvents_SinkHelper helper2 = new _IUMediaPlayerEvents_SinkHelper();
-                int num1 = 0;
-                this.m_ConnectionPoint.Advise(helper2, out num1);
-                helper2.m_dwCookie = num1;
-                helper2.m_OnStopDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper2);
+                _IUMediaPlayerEvents_SinkHelper sinkHelper = new _IUMediaPlayerEvents_SinkHelper();
+                this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
+                sinkHelper.m_OnStopDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -127,12 +119,10 @@ namespace UMediaControlLib
                 {
                     this.Init();
                 }
-                _IUMediaPlayerEvents_SinkHelper helper2 = new _IUMediaPlayerEvents_SinkHelper();
-                int num1 = 0;
-                this.m_ConnectionPoint.Advise(helper2, out num1);
-                helper2.m_dwCookie = num1;
-                helper2.m_OnErrorDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper2);
+                _IUMediaPlayerEvents_SinkHelper sinkHelper = new _IUMediaPlayerEvents_SinkHelper();
+                this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
+                sinkHelper.m_OnErrorDelegate = handler;
+                this.m_aEventSinkHelpers.Add(sinkHelper);
             }
             finally
             {
@@ -147,10 +137,8 @@ namespace UMediaControlLib
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ppCP = null;
-            // IID passed to FindConnectionPoint, given in the byte layout the Guid(byte[])
-            // constructor expects.
-            Guid riid = new Guid(new byte[] { 0xf1, 0xe3, 210, 0xa8, 0xce, 80, 0xe8, 70, 140, 0xf1, 0x7d, 0x70, 0xba, 0x53, 0x31, 0x73 });
+            IConnectionPoint ppCP;
+            Guid riid = typeof(_IUMediaPlayerEvents).GUID;
             // The ComTypes declaration turns a failing HRESULT into an exception.
             // m_ConnectionPoint then stays null and the next add calls Init again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppCP);

@@ -4,23 +4,22 @@ namespace UMediaControlLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// TypeLibType 0x10C0 is FDual (0x40) plus FNonExtensible (0x80) plus FDispatchable (0x1000).
-    /// With no InterfaceType attribute the runtime also treats the interface as dual. Declaration
+    /// A dual interface; with no InterfaceType attribute the runtime also treats it as dual. Declaration
     /// order therefore fixes the vtable slots after IDispatch, and adding, removing or reordering
     /// members here sends calls to the wrong slot.
     /// </summary>
-    [Guid("D5EA2E69-8145-4D71-95DF-1ADB51B1E4E1"), TypeLibType(0x10c0), ComImport]
+    [Guid("D5EA2E69-8145-4D71-95DF-1ADB51B1E4E1"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), ComImport]
     public interface IUMediaPlayer
     {
         /// <summary>
-        /// DispIds run from 0x12 to 50 (0x32) in declaration order with no gaps. Each must match
+        /// DispIds run from 0x12 to 0x32 in declaration order with no gaps. Each must match
         /// the type library and the id on the same method in UMediaPlayerClass.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x12)]
         void UseMediaServer([In, MarshalAs(UnmanagedType.BStr)] string sMediaServerIPAddr);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x13)]
         void UseTCP();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(20)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x14)]
         void UseHTTP();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x15)]
         void UseHTTPS();
@@ -40,7 +39,7 @@ namespace UMediaControlLib
         void UseSessionID([In, MarshalAs(UnmanagedType.BStr)] string sSessionID);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1d)]
         void Play();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(30)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1e)]
         void Stop();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f)]
         void Pause();
@@ -65,7 +64,7 @@ namespace UMediaControlLib
         void EnableFlowControl([In] int bMenuEnable, [In] int bShowNow);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x27)]
         void ViewProperties();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(40)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x28)]
         void ViewVideoSettings();
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x29)]
         void ViewPlayListControl();
@@ -85,7 +84,7 @@ namespace UMediaControlLib
         void SetLiveBufferSize([In] int nBufferSeconds);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x31)]
         void DisplayPlaybackStatus([In] bool bDisplay);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(50)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x32)]
         void LiveVideoSnapshot();
     }
 }

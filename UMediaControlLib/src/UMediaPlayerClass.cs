@@ -43,7 +43,7 @@ namespace UMediaControlLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x25)]
         public virtual extern void EnableSizeInContextMenu([In] int bMenuEnable);
 
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(50)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x32)]
         public virtual extern void LiveVideoSnapshot();
 
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f)]
@@ -55,11 +55,7 @@ namespace UMediaControlLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x30)]
         public virtual extern void SetLiveBufferSize([In] int nBufferSeconds);
 
-        /// <summary>
-        /// DispId 30 is 0x1E, between Play at 0x1D and Pause at 0x1F; decimal and hex forms here
-        /// are one numbering.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(30)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1e)]
         public virtual extern void Stop();
 
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x20)]
@@ -77,10 +73,7 @@ namespace UMediaControlLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x18)]
         public virtual extern void UseFilePlayList([In, MarshalAs(UnmanagedType.BStr)] string sFolderName);
 
-        /// <summary>
-        /// DispId 20 is 0x14, following UseTCP at 0x13.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(20)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x14)]
         public virtual extern void UseHTTP();
 
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x15)]
@@ -125,7 +118,7 @@ namespace UMediaControlLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x27)]
         public virtual extern void ViewProperties();
 
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(40)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x28)]
         public virtual extern void ViewVideoSettings();
 
         // Events

@@ -6,7 +6,7 @@ namespace UMediaControlLib
     /// Managed event interface of _IUMediaPlayerEvents; _IUMediaPlayerEvents_EventProvider
     /// implements it on the control's connection point.
     /// </summary>
-    [ComEventInterface(typeof(_IUMediaPlayerEvents), typeof(_IUMediaPlayerEvents_EventProvider)), TypeLibType((short) 0x10), ComVisible(false)]
+    [ComEventInterface(typeof(_IUMediaPlayerEvents), typeof(_IUMediaPlayerEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
     public interface _IUMediaPlayerEvents_Event
     {
         // Events

@@ -7,9 +7,9 @@ namespace Setup
 {
     public partial class FormMain : Form
     {
-        bool m_bMediaServerSExists = false;
+        bool m_bMediaServerExists = false;
         bool m_bArchivalServerExists = false;
-        bool m_bIstalling = false;
+        bool m_bInstalling = false;
 
         public FormMain()
         {
@@ -23,13 +23,13 @@ namespace Setup
         private void buttonInstall_Click(object sender, EventArgs e)
         {
             // Set first so the close guard holds through every return path until it is reset.
-            m_bIstalling = true;
+            m_bInstalling = true;
 
             try
             {
                 buttonInstall.Enabled = false;
 
-                if (!m_bMediaServerSExists)
+                if (!m_bMediaServerExists)
                 {
                     labelStatus.Text = "Installing Unreal Media Server...";
 
@@ -41,9 +41,9 @@ namespace Setup
                     string msiPath1 = "\"" + Application.StartupPath + "\\bin\\UMediaServer.msi\"";
                     // "start /wait" makes cmd return only after msiexec ends. cmd's exit code is
                     // not msiexec's, so success is judged from the registry afterwards.
-                    ProcessStartInfo chSINFO1 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath1));
-                    chSINFO1.WindowStyle = ProcessWindowStyle.Hidden;
-                    Process process1 = Process.Start(chSINFO1);
+                    ProcessStartInfo startInfo1 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath1));
+                    startInfo1.WindowStyle = ProcessWindowStyle.Hidden;
+                    Process process1 = Process.Start(startInfo1);
                     process1.WaitForExit();
                     process1.Close();
 
@@ -54,7 +54,7 @@ namespace Setup
                     {
                         labelStatus.Text = "Installation of Media Server failed. Can not continue.";
                         // Cleared before returning so the window can be closed again.
-                        m_bIstalling = false;
+                        m_bInstalling = false;
                         return;
                     }
 
@@ -71,16 +71,16 @@ namespace Setup
                     Application.DoEvents();
 
                     string msiPath2 = "\"" + Application.StartupPath + "\\bin\\UArchivalServer.msi\"";
-                    ProcessStartInfo chSINFO2 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath2));
-                    chSINFO2.WindowStyle = ProcessWindowStyle.Hidden; 
-                    Process process2 = Process.Start(chSINFO2);
+                    ProcessStartInfo startInfo2 = new ProcessStartInfo("cmd.exe", string.Format("/c start /MIN /wait msiexec.exe /i {0} /quiet", msiPath2));
+                    startInfo2.WindowStyle = ProcessWindowStyle.Hidden; 
+                    Process process2 = Process.Start(startInfo2);
                     process2.WaitForExit();
                     process2.Close();
 
                     if (!CheckArchivalServer())
                     {
                         labelStatus.Text = "Installation of Archival Server failed. Can not continue.";
-                        m_bIstalling = false;
+                        m_bInstalling = false;
                         return;
                     }
 
@@ -97,9 +97,9 @@ namespace Setup
                 string msiPath = "\"" + Application.StartupPath + "\\bin\\ELectureServer.msi\"";
                 // Run directly and with its own UI, so ExitCode is msiexec's own result. 0 means
                 // success, as do 1641 and 3010, success with a restart initiated or required.
-                ProcessStartInfo chSINFO = new ProcessStartInfo("msiexec.exe", string.Format("/i {0}", msiPath));
+                ProcessStartInfo startInfo = new ProcessStartInfo("msiexec.exe", string.Format("/i {0}", msiPath));
 
-                Process process = Process.Start(chSINFO);
+                Process process = Process.Start(startInfo);
                 process.WaitForExit();
 
                 if (process.ExitCode == 0 || process.ExitCode == 1641 || process.ExitCode == 3010)
@@ -117,7 +117,7 @@ namespace Setup
                 labelStatus.Text = "Installation failed.";
             }
 
-            m_bIstalling = false;
+            m_bInstalling = false;
         }
 
         private void FormMain_Load(object sender, EventArgs e)
@@ -139,17 +139,17 @@ namespace Setup
 
             if (msver != 0)
             {
-                m_bMediaServerSExists = true;
+                m_bMediaServerExists = true;
             }
             
             m_bArchivalServerExists = CheckArchivalServer();
             
-            if (!m_bMediaServerSExists || !m_bArchivalServerExists )
+            if (!m_bMediaServerExists || !m_bArchivalServerExists )
             {
                 labelPre.Text = "The following prerequisites will be installed prior to eLecture Server:";
             }
 
-            if( !m_bMediaServerSExists )
+            if( !m_bMediaServerExists )
             {
                 // Builds "A and B" when both are missing, or the single name otherwise.
                 labelServers.Text += "Unreal Media Server";
@@ -168,7 +168,7 @@ namespace Setup
         private void FormMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Close requests can arrive while DoEvents pumps messages mid-install.
-            if (m_bIstalling)
+            if (m_bInstalling)
             { 
                 e.Cancel = true;
             }

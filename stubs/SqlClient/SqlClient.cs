@@ -1,6 +1,6 @@
 // Stand-in for SQL Server's client (System.Data.SqlClient), which cannot be had on this machine:
 // the members the server and the administration call, handing every statement unchanged to the
-// local MariaDB through MySqlConnector. MariaDB's settings (003_ELectureServer/db/electure.cnf)
+// local MariaDB through MySqlConnector. MariaDB's settings (ELectureServer/db/electure.cnf)
 // make backslashes plain characters and table names case-insensitive, as SQL Server has them.
 using System;
 using System.Data;

@@ -59,7 +59,7 @@ namespace ELecture.Tests
             m_Form.m_nELectureServerPort = m_Server.m_nPort;
             m_Form.m_sCurrentLanguage = "English";
             // The program looks for serverlang.lang beside its executable, the test host here.
-            m_Form.m_Local.Load(Path.Combine(TestPaths.Root, "001_ELectureAdmin", "serverlang.lang"));
+            m_Form.m_Local.Load(Path.Combine(TestPaths.Root, "ELectureAdmin", "serverlang.lang"));
             m_Admin = new WindowHarness(m_Form);
         }
 

@@ -1008,8 +1008,8 @@ namespace ELectureAdmin
             subCol.MappingName = "Subscribed";
             subCol.AllowNull = false;
             subCol.NullValue = null;
-            subCol.FalseValue = (object)false;
-            subCol.TrueValue = (object)true;
+            subCol.FalseValue = false;
+            subCol.TrueValue = true;
             
             DataGridTableStyle dgrdTblStyle = new DataGridTableStyle();
             dgrdTblStyle.GridColumnStyles.Add(usersCol);
@@ -1195,7 +1195,7 @@ namespace ELectureAdmin
 			   {
 			      // This decodes the mask that buttonSave_Click builds: bit x (1..7) selects
 			      // listbox item x - 1. A mask of 10 selects items 0 and 2.
-			      if((lecSet.m_nLectureDays & (int)Math.Pow((double)2, (double)(x))) == (int)Math.Pow((double)2, (double)(x)))
+			      if((lecSet.m_nLectureDays & (int)Math.Pow(2, x)) == (int)Math.Pow(2, x))
 			      {
 			         listBoxDays.SelectedItem=listBoxDays.Items[x-1]; 
 			      }
@@ -2217,7 +2217,7 @@ namespace ELectureAdmin
                     lecSet.m_LectureStartTime = DateTime.Parse(dateTimePickerTime.Text);
                     for(int nDay=0; nDay<listBoxDays.SelectedIndices.Count; nDay++)
                     {
-                        lecSet.m_nLectureDays |= (int)Math.Pow((double)2, (double)(listBoxDays.SelectedIndices[nDay]+1));
+                        lecSet.m_nLectureDays |= (int)Math.Pow(2, listBoxDays.SelectedIndices[nDay]+1);
                     }
                 }
                 else
@@ -2701,7 +2701,7 @@ namespace ELectureAdmin
 			{
 			    for(int nDay=0; nDay<listBoxDays.SelectedIndices.Count; nDay++)
 			    {
-			        lectureDays |= (int)Math.Pow((double)2, (double)(listBoxDays.SelectedIndices[nDay]+1));
+			        lectureDays |= (int)Math.Pow(2, listBoxDays.SelectedIndices[nDay]+1);
 			    }
 			}
 			listBoxDays.Items.Clear();
@@ -2716,7 +2716,7 @@ namespace ELectureAdmin
 		    {
                 for(int x=1; x<=7; x++)
 			    {
-			        if((lectureDays & (int)Math.Pow((double)2, (double)(x))) == (int)Math.Pow((double)2, (double)(x)))
+			        if((lectureDays & (int)Math.Pow(2, x)) == (int)Math.Pow(2, x))
 			        {
 			             listBoxDays.SelectedItem=listBoxDays.Items[x-1]; 
 			        }

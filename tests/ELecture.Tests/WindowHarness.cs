@@ -161,7 +161,7 @@ namespace ELecture.Tests
             Program.g_MainForm = new FormMain();
             // The program looks for lang.lang beside its executable, the test host here; the
             // shipped file is loaded first, so Load finds its language already there.
-            Program.g_MainForm.m_Local.Load(Path.Combine(TestPaths.Root, "002_ELectureConsole", "lang.lang"));
+            Program.g_MainForm.m_Local.Load(Path.Combine(TestPaths.Root, "ELectureConsole", "lang.lang"));
             return Program.g_MainForm;
         }
 

@@ -175,14 +175,13 @@ namespace ELectureConsole
         public int m_nQuestionsLeft;
         public DateTime m_LectureLocalStartTime;
         /// <summary>
-        /// m_sArr9, m_sArr1, m_sArr2, m_sArr3 and m_sArr8 cache CurrentLectureInfo fields 9, 1, 2,
-        /// 3 and 8 for LocalizeGUI.
+        /// These cache CurrentLectureInfo fields 9, 1, 2, 3 and 8 for LocalizeGUI.
         /// </summary>
-        public string m_sArr9; 
-        public string m_sArr1;
-        public string m_sArr2;
-        public string m_sArr3;
-        public string m_sArr8;
+        public string m_sQuestionsLeft; 
+        public string m_sTitle;
+        public string m_sLecturerFirstName;
+        public string m_sLecturerLastName;
+        public string m_sStartTime;
         #endregion
 
         #region Init
@@ -1093,13 +1092,13 @@ namespace ELectureConsole
                 }
                         
                 // Add useful strings to local storage to allow language switching
-                m_sArr9 = sFields[9];
+                m_sQuestionsLeft = sFields[9];
                 // These fields are cached so LocalizeGUI can rebuild the info text in another
                 // language without a new message.
-                m_sArr1 = sFields[1];
-                m_sArr2 = sFields[2];
-                m_sArr3 = sFields[3];
-                m_sArr8 = sFields[8];         
+                m_sTitle = sFields[1];
+                m_sLecturerFirstName = sFields[2];
+                m_sLecturerLastName = sFields[3];
+                m_sStartTime = sFields[8];         
 
                 // Show Info
                 m_sLectureInfo = labelStatusInfo.Text =
@@ -2575,11 +2574,11 @@ namespace ELectureConsole
             {
                 // This uses the fields cached by OnCurrentLectureInfo. Before the first one
                 // arrives they are null, and null concatenates as empty text.
-                string sQuestionsLeft = m_bLecturer == true ? m_Local.GetString("Unlimited", m_sCurrentLanguage) : m_sArr9;
+                string sQuestionsLeft = m_bLecturer == true ? m_Local.GetString("Unlimited", m_sCurrentLanguage) : m_sQuestionsLeft;
                 m_sLectureInfo = this.labelStatusInfo.Text =
-                   this.m_Local.GetString("Title", this.m_sCurrentLanguage) +": " + m_sArr1 + ".\r\n" +
-                   this.m_Local.GetString("Lecturer", this.m_sCurrentLanguage) + ": " + m_sArr2 + " " + m_sArr3 + ".\r\n" +
-                   this.m_Local.GetString("Start Time", this.m_sCurrentLanguage) + ": " + m_sArr8 + ".\r\n" +
+                   this.m_Local.GetString("Title", this.m_sCurrentLanguage) +": " + m_sTitle + ".\r\n" +
+                   this.m_Local.GetString("Lecturer", this.m_sCurrentLanguage) + ": " + m_sLecturerFirstName + " " + m_sLecturerLastName + ".\r\n" +
+                   this.m_Local.GetString("Start Time", this.m_sCurrentLanguage) + ": " + m_sStartTime + ".\r\n" +
                    this.m_Local.GetString("Number of questions you can ask", this.m_sCurrentLanguage) + ": " + 
                    sQuestionsLeft + ".";
             }

@@ -122,7 +122,7 @@ namespace ELectureAdmin
             this.Name = "Feeds";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Choose Feeds";
-            this.Load += new System.EventHandler(this.evaluation_Form_Load);
+            this.Load += new System.EventHandler(this.Feeds_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridFeeds)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -144,7 +144,7 @@ namespace ELectureAdmin
         /// Builds a checkbox column and read-only ID and Description columns, then adds one
         /// unchecked row per entry in m_Feeds.
         /// </summary>
-        private void evaluation_Form_Load(object sender, System.EventArgs e)
+        private void Feeds_Load(object sender, System.EventArgs e)
         {
             System.Windows.Forms.DataGridBoolColumn dcol0 = new System.Windows.Forms.DataGridBoolColumn();
             dcol0.HeaderText = Program.g_MainForm.m_Local.GetString("Select", Program.g_MainForm.m_sCurrentLanguage);
@@ -194,7 +194,7 @@ namespace ELectureAdmin
             dataGridFeeds.TableStyles[feedsTable.TableName].GridColumnStyles[2].Width = 410;
 
 
-            foreach (ELectureCommon.AVFeedDescription afBlah in m_Feeds)
+            foreach (ELectureCommon.AVFeedDescription feed in m_Feeds)
             {
                 System.Data.DataRow r = feedsTable.NewRow();
                 // Every feed starts unchecked, so OK stays disabled until a feed is ticked and an
@@ -202,8 +202,8 @@ namespace ELectureAdmin
                 r[0] = false;
                 // The ID is stored as text; buttonOK_Click turns it back into an int with
                 // Convert.ToInt32.
-                r[1] = afBlah.m_nSourceID.ToString();
-                r[2] = afBlah.m_sDescription;
+                r[1] = feed.m_nSourceID.ToString();
+                r[2] = feed.m_sDescription;
                
                 feedsTable.Rows.Add(r);
             }
@@ -235,11 +235,11 @@ namespace ELectureAdmin
                 if (sVal != "False")
                 {
                     nNumChecked++;
-                    ELectureCommon.AVFeedDescription afBlah = new ELectureCommon.AVFeedDescription();
-                    afBlah.m_sLiveServerIPAddress = textBoxLiveIP.Text;
-                    afBlah.m_nSourceID = Convert.ToInt32(dataGridFeeds[n, 1]);
-                    afBlah.m_sDescription = dataGridFeeds[n, 2].ToString();
-                    m_Feeds.Add(afBlah);
+                    ELectureCommon.AVFeedDescription feed = new ELectureCommon.AVFeedDescription();
+                    feed.m_sLiveServerIPAddress = textBoxLiveIP.Text;
+                    feed.m_nSourceID = Convert.ToInt32(dataGridFeeds[n, 1]);
+                    feed.m_sDescription = dataGridFeeds[n, 2].ToString();
+                    m_Feeds.Add(feed);
                 }
             }
 

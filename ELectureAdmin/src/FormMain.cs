@@ -1809,9 +1809,11 @@ namespace ELectureAdmin
                 buttonSaveUsers.Enabled = true;
                 row.AcceptChanges();
             }
-            // Mono's DataGrid toggles a bool cell only while its column is being edited.
-            dataGridUsers.BeginEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5],
-                dataGridUsers.CurrentCell.RowNumber);
+            // Mono's DataGrid toggles a bool cell only while its column is being edited. After a
+            // click on a row header the grid stays out of edit, or its Delete key deletes nothing.
+            if (dataGridUsers.HitTest(e.X, e.Y).Type != DataGrid.HitTestType.RowHeader)
+                dataGridUsers.BeginEdit(dataGridUsers.TableStyles[0].GridColumnStyles[5],
+                    dataGridUsers.CurrentCell.RowNumber);
         }
         
         /// <summary>

@@ -349,6 +349,18 @@ namespace ELecture.Tests
         }
 
         /// <summary>
+        /// A user's click on the row's header, then the Delete key through the grid's key processing.
+        /// </summary>
+        static void DeleteWithKey(DataGrid grid, int nRow)
+        {
+            Rectangle cell = grid.GetCellBounds(nRow, 0);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X - 5, cell.Y + cell.Height / 2, 0);
+            WindowHarness.Call(grid, "OnMouseDown", e);
+            WindowHarness.Call(grid, "OnMouseUp", e);
+            WindowHarness.Call(grid, "ProcessDialogKey", Keys.Delete);
+        }
+
+        /// <summary>
         /// Whether the grid paints a tick in the cell's box: dark pixels around its middle.
         /// </summary>
         static bool ShowsTick(DataGrid grid, int nRow, int nColumn)
@@ -405,16 +417,17 @@ namespace ELecture.Tests
             Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p", sSubscribed)));
             Assert.Contains(Title("lect") + S + "Full Name" + S, student.Expect(MessageType.UpcomingLectures));
 
-            foreach (DataRow row in ((DataView)grid.DataSource).Table.Rows)
-            {
-                if ((string)row[0] == sDeleted)
-                {
-                    row.Delete();
-                    break;
-                }
-            }
+            // Loaded again and still sorted: a row header click and the Delete key delete the
+            // unsubscribed account, then the subscribed one that moved up to row 0.
+            ((TreeView)Control("treeViewLectures")).SelectedNode = Node(Title("lect")).Parent;
+            Select(Title("lect"));
+            DeleteWithKey(grid, Row(grid, sDeleted));
             Assert.Null(ServerHarness.Sql("SELECT Username FROM Users WHERE Username = @p", sDeleted));
             Assert.True(deleted.m_Closed.WaitOne(10000));
+            Assert.Equal(sStudent, grid[0, 0]);
+            DeleteWithKey(grid, 0);
+            Assert.Null(ServerHarness.Sql("SELECT Username FROM Users WHERE Username = @p", sStudent));
+            Assert.Equal(0L, Convert.ToInt64(ServerHarness.Sql("SELECT count(*) FROM LectureParticipants WHERE Username = @p", sStudent)));
         }
 
         /// <summary>

@@ -482,11 +482,7 @@ namespace ELecture.Tests
             InHistory(1, "Firstlect2 Lastlect2", delegate (Form dlg, DataRow row)
             {
                 DataGrid past = (DataGrid)WindowHarness.Field(dlg, "dataGridPastLec");
-                Rectangle cell = past.GetCellBounds(past.CurrentCell.RowNumber, 0);
-                MouseEventArgs rowHeader = new MouseEventArgs(MouseButtons.Left, 1, cell.X - 5, cell.Y + cell.Height / 2, 0);
-                WindowHarness.Call(past, "OnMouseDown", rowHeader);
-                WindowHarness.Call(past, "OnMouseUp", rowHeader);
-                WindowHarness.Call(past, "ProcessDialogKey", Keys.Delete);
+                DeleteWithKey(past, past.CurrentCell.RowNumber);
                 DataTable events = ((DataView)((DataGrid)WindowHarness.Field(dlg, "dataGridLecEvents")).DataSource).Table;
                 sEventsShown = string.Join("|", events.Rows.Cast<DataRow>().Select(r => r[3]));
             });
